@@ -1,0 +1,210 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+
+namespace EventManagementUtil
+{
+    public class ZENMETROPath
+    {
+        /// <summary>
+        /// Builds the path of an item under EventItems, named by strItemName but keeping the
+        /// extension of strFilepath. For an HTML page cell whose path has no ".htm" in it, the
+        /// input comes back unchanged, which lets a URL pass through as it is.
+        /// </summary>
+        public static string GetEventItemFileRelativePath(string strItemName, string strFilepath, ZENMETROCellType cellType)
+        {
+            string strExtension = Path.GetExtension(strFilepath);
+            string strRelativePath = string.Empty;
+            if (cellType == ZENMETROCellType.ZENMETROHtmlPageCell)
+            {
+                // The ".htm" test is a substring match, so ".html" matches too, and so does any
+                // path that merely contains ".htm" somewhere.
+                if (!strFilepath.Contains(".htm")) return strFilepath;
+            }
+            string strEventFilePath = string.Format("EventItems\\{0}{1}", strItemName, strExtension);
+            return strEventFilePath;
+        }
+
+        public static string GetDateTimeControlRelativeFolderPath(string strLayoutID, string strMonitorID)
+        {
+            string strExePath = Path.GetDirectoryName(Application.ExecutablePath);
+            // This path starts with a backslash and is not joined to strExePath. Directory.Exists
+            // and CreateDirectory therefore resolve it from the root of the current drive, not
+            // from the executable folder.
+            string strRelativeDateTimeContorlFolder = string.Format("\\Files\\Layouts\\{0}\\Monitors\\{1}\\DateTimeControls", strLayoutID, strMonitorID);
+            if (!Directory.Exists(strRelativeDateTimeContorlFolder)) Directory.CreateDirectory(strRelativeDateTimeContorlFolder);
+            return strRelativeDateTimeContorlFolder;
+        }
+
+        public static string GetEventItemRelativeFolderPath(string strLayoutID, string strMonitorID)
+        {
+            string strExePath = Path.GetDirectoryName(Application.ExecutablePath);
+            string strRelaitveEventItemFolder = string.Format("\\Files\\Layouts\\{0}\\Monitors\\{1}\\EventItems", strLayoutID, strMonitorID);
+            if (!Directory.Exists(strRelaitveEventItemFolder)) Directory.CreateDirectory(strRelaitveEventItemFolder);
+            return strRelaitveEventItemFolder;
+        }
+
+        /// <summary>
+        /// Folder layout is Events\{event}\{program}\ and the result ends with a backslash. The
+        /// folder is created from the current drive root, because the path is not prefixed with
+        /// strExePath.
+        /// </summary>
+        public static string GetEventRelativeFolderPath(string strLayoutID, string strMonitorID, int iEventID,int iProgramID)
+        {
+            string strExePath = Path.GetDirectoryName(Application.ExecutablePath);
+            string strRelativeEventFolder = string.Format("\\Files\\Layouts\\{0}\\Monitors\\{1}\\Events\\{2}\\{3}\\", strLayoutID, strMonitorID, iEventID,iProgramID);
+            if (!Directory.Exists(strRelativeEventFolder)) Directory.CreateDirectory(strRelativeEventFolder);
+            return strRelativeEventFolder;
+        }
+
+        /// <summary>
+        /// Programs\{program}\ under the monitor, with a trailing backslash. Like the other
+        /// relative helpers, it is created from the current drive root.
+        /// </summary>
+        public static string GetEventProgramsRelativeFolderPath(string strLayoutID, string strMonitorID, int iProgramID)
+        {
+            string strExePath = Path.GetDirectoryName(Application.ExecutablePath);
+            string strRelativeProgramsFolder = string.Format("\\Files\\Layouts\\{0}\\Monitors\\{1}\\Programs\\{2}\\", strLayoutID, strMonitorID, iProgramID);
+            if (!Directory.Exists(strRelativeProgramsFolder)) Directory.CreateDirectory(strRelativeProgramsFolder);
+            return strRelativeProgramsFolder;
+        }
+
+        /// <summary>
+        /// Makes sure the monitor folder under the executable directory exists, then returns the
+        /// full path of bkMusic.mp3 inside it. The mp3 file itself is not created here.
+        /// </summary>
+        public static string GetBackGroundMusicFilePath(string strLayoutID, string strMonitorID)
+        {
+            string strExePath = Path.GetDirectoryName(Application.ExecutablePath);
+            string strRelativePath = string.Format("{0}\\Files\\Layouts\\{1}\\Monitors\\{2}", strExePath, strLayoutID, strMonitorID);
+            if (!Directory.Exists(strRelativePath)) Directory.CreateDirectory(strRelativePath);
+            return strRelativePath + "\\bkMusic.mp3";
+
+        }
+
+        /// <summary>
+        /// Makes sure the monitor folder under the executable directory exists, then returns the
+        /// full path of Default.html inside it.
+        /// </summary>
+        public static string GetDefaultHtmlFilePath(string strLayoutID, string strMonitorID)
+        {
+            string strExePath = Path.GetDirectoryName(Application.ExecutablePath);
+            string strRelativePath = string.Format("{0}\\Files\\Layouts\\{1}\\Monitors\\{2}", strExePath, strLayoutID, strMonitorID);
+            if (!Directory.Exists(strRelativePath)) Directory.CreateDirectory(strRelativePath);
+            string strRelativeFilPath = string.Format("{0}\\Default.html", strRelativePath);
+            return strRelativeFilPath;
+        }
+
+        public static string GetEMHtmlViewerPath()
+        {
+            // The path is wrapped in double quotes so it can go straight onto a command line even
+            // when the install folder contains spaces.
+            string strPath = "\"" + Path.GetDirectoryName(Application.ExecutablePath) + "\\EMHtmlViewer.exe\"";
+            return strPath;
+        }
+
+        /// <summary>
+        /// The arguments are placed as layout first and monitor second in the format call, so the
+        /// folder is Layouts\{layout}\Monitors\{monitor}, whatever the parameter names suggest.
+        /// </summary>
+        public static string GetPlaylistFilePath(string strMonitorID,int strLayoutID)
+        {
+            string strExePath = Path.GetDirectoryName(Application.ExecutablePath);
+            string strRelativePath = string.Format("{0}\\Files\\Layouts\\{1}\\Monitors\\{2}", strExePath, strLayoutID, strMonitorID);
+            if (!Directory.Exists(strRelativePath)) Directory.CreateDirectory(strRelativePath);
+          
+            if (!Directory.Exists(strRelativePath)) Directory.CreateDirectory(strRelativePath);
+            return strRelativePath;
+        }
+
+        public static string GetActualPath(string strItemPathOrUrl)
+        {
+            if (string.IsNullOrEmpty(strItemPathOrUrl)) return string.Empty;
+            if (strItemPathOrUrl.Contains("http://")) return strItemPathOrUrl;
+
+            string strExePath = Path.GetDirectoryName(Application.ExecutablePath);
+            string strRelativePath = Path.GetDirectoryName(strItemPathOrUrl);
+            string strPath1 = strExePath + strRelativePath;
+
+            string strPath2 = strExePath + strItemPathOrUrl;
+            if (!Directory.Exists(strPath1)) Directory.CreateDirectory(strPath1);
+            return strPath2;
+        }
+
+        /// <summary>
+        /// Writes DefaultIframe.html next to strIframeSrc, replacing its file name. The new page
+        /// loads that source full-window in an iframe with id "dnbframe". It also defines
+        /// ReloadCellItem and StopCellItem, which reach the player element inside the frame. Each
+        /// returns 'ok' or the error message, so callers can check the result as text.
+        /// </summary>
+        public static string GenerateIframeEnabledHtmlFilePath(string strIframeSrc)
+        {
+            try
+            {
+                //Path to be genrated
+                string strReplaceValue = Path.GetFileName(strIframeSrc);
+                string strIframeEnabledPageName = "DefaultIframe.html"; 
+                // Replace swaps every occurrence of the file name in the path, not only the last
+                // segment, so a folder with the same name would also be changed.
+                string strFilePath = strIframeSrc.Replace(strReplaceValue, strIframeEnabledPageName);
+                string strContent = "<body><iframe id=\"dnbframe\" style=\"position: absolute;top: 0px; left: 0px;width:105%; border:0;  height:100%;\" frameborder=\"0\" scrolling=\"no\" src=\"file://{0}\"></iframe></body></html>";
+                string strFileContent = "<html><head><title></title><script type=\"text/javascript\">function ReloadCellItem(playerID,playListFile){try{var frame=document.getElementById('dnbframe');var dnbframedoc=frame.contentWindow;var player=dnbframedoc.document.getElementById(playerID);player.filename=playListFile;player.play();return 'ok';}catch(err){return err.message;}}function StopCellItem(playerID){try{var frame=document.getElementById('dnbframe');var dnbframedoc=frame.contentWindow;var player=dnbframedoc.document.getElementById(playerID);player.stop();return 'ok';}catch(err){return err.message;}}</script></head>";
+                strFileContent = strFileContent +string.Format(strContent, strIframeSrc);
+
+
+                File.WriteAllText(strFilePath, strFileContent);
+
+                return strFilePath;
+            }
+            catch (Exception e)
+            {
+                throw new Exception("An error occured while geneating ifram enabled html file.Details" + e.Message, e);
+            }
+           
+
+        }
+
+        /// <summary>
+        /// Drops the first five backslash-separated segments and rejoins the rest. For example,
+        /// "C:\App\Files\Layouts\L1\Monitors\M1\a.swf" gives "Monitors\M1\a.swf". Empty segments
+        /// are removed first, so a doubled backslash does not shift the count. Paths with fewer
+        /// than six segments throw IndexOutOfRangeException.
+        /// </summary>
+        public static string GetRelativePath(string strItemPathOrUrl)
+        {
+            string[] strArray = strItemPathOrUrl.Split(new string[] { "\\" }, StringSplitOptions.RemoveEmptyEntries);
+            string strRelativeDir = strArray[5];
+
+            for (int iCounter = 6; iCounter < strArray.Length; iCounter++)
+            {
+                strRelativeDir = strRelativeDir + "\\" + strArray[iCounter];
+            }
+            
+            return strRelativeDir;
+        }
+
+        /// <summary>
+        /// Returns the absolute layout folder without creating it, unlike most helpers here.
+        /// </summary>
+        public static string GetPathTillLayoutID(string strLayoutID)
+        {
+            string strExePath = Path.GetDirectoryName(Application.ExecutablePath);
+            string strRelativePath = string.Format("{0}\\Files\\Layouts\\{1}", strExePath, strLayoutID);
+
+            return strRelativePath;
+        }
+
+        /// <summary>
+        /// The returned string ends in "bkMusic.mp3", yet it is passed to CreateDirectory, so a
+        /// folder with that name is made from the current drive root.
+        /// </summary>
+        public static string GetBackroundMusicRelativePath(string strLayoutID, string strMonitorID)
+        {
+            string strExePath = Path.GetDirectoryName(Application.ExecutablePath);
+            string strRelativePath = string.Format("\\Files\\Layouts\\{0}\\Monitors\\{1}\\bkMusic.mp3", strLayoutID, strMonitorID);
+            if (!Directory.Exists(strRelativePath)) Directory.CreateDirectory(strRelativePath);
+            return strRelativePath;
+
+        }
+    }
+}
