@@ -12,7 +12,7 @@ namespace CMEMServerLib
     public class LicenseInfoHandler : EMHandler
     {
         // ENCRYPTION KEY 
-        private const string ID_ENCRYPTION_KEY = "ENCRYPTION_KEY_PLACEHOLDER";
+        internal const string ID_ENCRYPTION_KEY = "ENCRYPTION_KEY_PLACEHOLDER";
         private CMEMManager m_objMEMManager;
         private string m_strType = string.Empty;
 

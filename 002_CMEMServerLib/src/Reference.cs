@@ -259,3 +259,49 @@ public class HelloWorldCompletedEventArgs : System.ComponentModel.AsyncCompleted
         }
     }
 }
+
+[System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.0.30319.17929")]
+public delegate void GetLatestLayoutInfoCompletedEventHandler(object sender, GetLatestLayoutInfoCompletedEventArgs e);
+
+[System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.0.30319.17929")]
+[System.Diagnostics.DebuggerStepThroughAttribute()]
+[System.ComponentModel.DesignerCategoryAttribute("code")]
+public class GetLatestLayoutInfoCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+    
+    private object[] results;
+    
+    internal GetLatestLayoutInfoCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+            base(exception, cancelled, userState) {
+        this.results = results;
+    }
+    
+    public IxneVioGetLatestLayoutInfoResp Result {
+        get {
+            this.RaiseExceptionIfNecessary();
+            return ((IxneVioGetLatestLayoutInfoResp)(this.results[0]));
+        }
+    }
+}
+
+[System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.0.30319.17929")]
+public delegate void DownloadLayoutCompletedEventHandler(object sender, DownloadLayoutCompletedEventArgs e);
+
+[System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.0.30319.17929")]
+[System.Diagnostics.DebuggerStepThroughAttribute()]
+[System.ComponentModel.DesignerCategoryAttribute("code")]
+public class DownloadLayoutCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+    
+    private object[] results;
+    
+    internal DownloadLayoutCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+            base(exception, cancelled, userState) {
+        this.results = results;
+    }
+    
+    public string Result {
+        get {
+            this.RaiseExceptionIfNecessary();
+            return ((string)(this.results[0]));
+        }
+    }
+}

@@ -86,7 +86,8 @@ namespace CMEMServerLib
             }
         }
 
-        private const string ID_ENCRYPTION_KEY = "EMS";
+        // The key LicenseInfoHandler encrypts with, so a stored key decrypts
+        private const string ID_ENCRYPTION_KEY = LicenseInfoHandler.ID_ENCRYPTION_KEY;
         private CMEMManager m_objMEMManager;
         private string m_strType = string.Empty;
         private RetrieveLicenseDetailsHandler()

@@ -64,6 +64,18 @@ namespace CMEMServerLib
 
                        
                         break;
+
+                    case "RestartZENMETROViewerReq":
+                        RestartZENMETROViewerReq objRestartReq =
+                            DeSerializeEMXMLString(strXML, typeof(RestartZENMETROViewerReq)) as RestartZENMETROViewerReq;
+                        if (!this.AuthenticationRequest(objRestartReq.AuthenticationInfo.UserName,
+                            objRestartReq.AuthenticationInfo.Password))
+                        {
+                            return GenerateResp(strType, "Authentication Failed", false);
+                        }
+                        StartViewerResp objRestartResp = RefreshViewerContents(ZENMETRORefreshMode.ByRestartingViewer);
+                        strRetVal = GenerateResp(strType, objRestartResp.Message, objRestartResp.Status);
+                        break;
                 }
 
             }

@@ -69,7 +69,7 @@ namespace CMEMServerLib
                     m_objMEMManager.LogWarning("SystemOperationsHandler::HandleXMLData", "Authentication Failed", (int)enumErrorCode.NoError, EMLogLevel.None);
                     return GenerateResp(strType, "Authentication Failed", false);
                 }
-                if (_objSystemOperationsReq.OperationData.Operation == EMOperation.Stop)
+                if (_objSystemOperationsReq.OperationData.Operation == EMOperation.EM_OP_SHUT_DOWN)
                 {
                     m_objMEMManager.LogWarning("SystemOperationsHandler::HandleXMLData", "Request Processed Susccesfully. System will shutdown now.", (int)enumErrorCode.NoError, EMLogLevel.None);
                     strRetVal = GenerateResp(strType, "Request Processed Susccesfully. System will shutdown now. ", true);                   
@@ -77,7 +77,7 @@ namespace CMEMServerLib
                     //Shutdown system
                     this.ShutDown();
                 }
-                else if (_objSystemOperationsReq.OperationData.Operation == EMOperation.Restart)
+                else if (_objSystemOperationsReq.OperationData.Operation == EMOperation.EM_OP_RE_START)
                 {
                     m_objMEMManager.LogWarning("SystemOperationsHandler::HandleXMLData", "Request Processed Susccesfully. System will restart now.", (int)enumErrorCode.NoError, EMLogLevel.None);
                     strRetVal = GenerateResp(strType, "Request Processed Susccesfully. System will restart now. ", true);

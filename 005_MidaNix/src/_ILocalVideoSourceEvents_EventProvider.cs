@@ -44,8 +44,8 @@ namespace MidaNix
         
         public void Dispose()
         {
-            Finalize();
-            // Cleanup has already run, so the finalizer must not run it again.
+            // No sink is ever advised here, so there is nothing to unadvise and no finalizer needs
+            // to run.
             System.GC.SuppressFinalize(this);
         }
     }

@@ -1,0 +1,140 @@
+using System;
+using System.IO;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
+using System.Text;
+using System.Xml;
+using EventManagementUtil;
+using EventManagementUtil.EMCOMM;
+using EventManagementUtil.XMLLib.Objects;
+
+namespace CMEMServerLib
+{
+    /// <summary>
+    /// The display server: listens for the clients' HTTP POSTs, hands each request to the handler
+    /// for its type (the XML root element name) and answers with the handler's reply.
+    /// </summary>
+    public class CMEMManager : EMCommServerEx
+    {
+        private EMServerSettings m_Settings;
+
+        public CMEMManager(EMServerSettings settings)
+        {
+            m_Settings = settings;
+        }
+
+        /// <summary>
+        /// The settings file the handlers load and save, the same as EMServerSettings.SETTINGS_FILE.
+        /// </summary>
+        public static string SETTINGS_FILE
+        {
+            get { return EMServerSettings.SETTINGS_FILE; }
+        }
+
+        /// <summary>
+        /// The one settings instance every handler is given.
+        /// </summary>
+        public EMServerSettings Settings
+        {
+            get { return m_Settings; }
+        }
+
+        public void LogWarning(string strSource, string strMessage, int iErrorCode, EMLogLevel level)
+        {
+            if (level == EMLogLevel.Error || level == EMLogLevel.elError)
+            {
+                ErrorManager.Log(LOG_TYPE.ERROR, strSource + " " + strMessage, iErrorCode);
+            }
+        }
+
+        /// <summary>
+        /// This machine's IPv4 addresses.
+        /// </summary>
+        public string[] GetIPAddress()
+        {
+            List<string> listAddresses = new List<string>();
+            foreach (NetworkInterface nic in NetworkInterface.GetAllNetworkInterfaces())
+            {
+                foreach (UnicastIPAddressInformation address in nic.GetIPProperties().UnicastAddresses)
+                {
+                    if (address.Address.AddressFamily == AddressFamily.InterNetwork)
+                    {
+                        listAddresses.Add(address.Address.ToString());
+                    }
+                }
+            }
+            return listAddresses.ToArray();
+        }
+
+        public override void OnClientRequest(HttpListenerContext EMClientContext)
+        {
+            string strXML;
+            using (StreamReader reader = new StreamReader(EMClientContext.Request.InputStream, Encoding.UTF8))
+            {
+                strXML = reader.ReadToEnd();
+            }
+            string strType = string.Empty;
+            string strResp;
+            try
+            {
+                XmlReaderSettings readerSettings = new XmlReaderSettings();
+                readerSettings.DtdProcessing = DtdProcessing.Prohibit;
+                using (XmlReader xmlReader = XmlReader.Create(new StringReader(strXML), readerSettings))
+                {
+                    xmlReader.MoveToContent();
+                    strType = xmlReader.LocalName;
+                }
+                strResp = CreateHandler(strType).HandleXMLData(strType, strXML);
+            }
+            catch (Exception ex)
+            {
+                LogWarning("CMEMManager::OnClientRequest", ex.Message, -1, EMLogLevel.Error);
+                strResp = new AuthenticationRequestHandler(this, m_Settings).GenerateResp(strType, ex.Message, false);
+            }
+            OnAddToResponseQueue(strResp, EMClientContext);
+        }
+
+        private EMHandler CreateHandler(string strType)
+        {
+            switch (strType)
+            {
+                case "SendLayoutReq":
+                    return new AddLayoutRequestHandler(this, m_Settings);
+                case "DeleteLayoutReq":
+                    return new DeleteLayoutRequestHandler(this, m_Settings);
+                case "getSystemInfoReq":
+                    return new GetSystemInfoHandler(this, m_Settings);
+                case "SystemInfoRequestEx":
+                    return new SystemInfoRequestExHandler(this, m_Settings);
+                case "SetLicenseInfoReq":
+                    return new LicenseInfoHandler(this, m_Settings);
+                case "RetrieveLicenseInfoReq":
+                    return new RetrieveLicenseDetailsHandler(this, m_Settings);
+                case "RetrieveLayoutDetailsReq":
+                    return new RetrieveLayoutDetailsRequestHandler(this, m_Settings);
+                case "RetrieveLayoutShowLogReq":
+                    return new RetrieveLayoutShowLogRequestHandler(this, m_Settings);
+                case "StartZENMETROViewerReq":
+                case "RestartZENMETROViewerReq":
+                    return new StartZENMETROViewerRequestHandler(this, m_Settings);
+                case "SystemOperationReq":
+                    return new SystemOperationsHandler(this, m_Settings);
+                case "SendItemBlockDataReq":
+                    return new SendItemBlockDataRequestHandler(this, m_Settings);
+                case "StartStreamingReq":
+                case "SetViewerUrlReq":
+                case "ResetViewerUrlReq":
+                case "SetMultipleLayoutReq":
+                case "ResetMultipleLayoutReq":
+                    return new ViewerSettingsRequestHandler(this, m_Settings);
+                case "StopStreamingReq":
+                case "DesktopImageReq":
+                    return new ViewerCommandRequestHandler(this, m_Settings);
+                default:
+                    return new AuthenticationRequestHandler(this, m_Settings);
+            }
+        }
+    }
+}
