@@ -30,7 +30,8 @@ namespace Tests
             EMServerSettings.SaveServerSettings(Settings);
             Manager = new CMEMManager(Settings);
             Manager.Port = FreePort();
-            Thread listenThread = new Thread(() => Manager.StartListening());
+            // After StopListening the loop may still throw from its last BeginGetContext.
+            Thread listenThread = new Thread(() => { try { Manager.StartListening(); } catch (Exception) { } });
             listenThread.IsBackground = true;
             listenThread.Start();
             for (int i = 0; i < 100 && !Manager.EMServerListenerIsListening(); i++)
