@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Net.NetworkInformation;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -34,10 +36,13 @@ namespace Tests
             Thread listenThread = new Thread(() => { try { Manager.StartListening(); } catch (Exception) { } });
             listenThread.IsBackground = true;
             listenThread.Start();
-            for (int i = 0; i < 100 && !Manager.EMServerListenerIsListening(); i++)
+            // Waits for the port without connecting to it: Mono's HttpListener can crash the
+            // process on a connection accepted while it is still starting.
+            for (int i = 0; i < 100 && !IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners().Any(ep => ep.Port == Manager.Port); i++)
             {
                 Thread.Sleep(50);
             }
+            Thread.Sleep(100);
         }
 
         public DestinationInfo Destination(string strUser = "", string strPassword = "")
@@ -102,22 +107,6 @@ namespace Tests
         public void Dispose()
         {
             Manager.StopListening();
-        }
-    }
-
-    static class ManagerExtensions
-    {
-        public static bool EMServerListenerIsListening(this CMEMManager manager)
-        {
-            try
-            {
-                new TcpClient("127.0.0.1", manager.Port).Close();
-                return true;
-            }
-            catch (SocketException)
-            {
-                return false;
-            }
         }
     }
 }
