@@ -12,7 +12,7 @@ namespace WebBrowserUtility
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.webBrowserViewer = new System.Windows.Forms.WebBrowser();
+            this.webBrowserViewer = new GALNERELWebBrowser();
             this.contextMenuSettings = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.MenuItemExit = new System.Windows.Forms.ToolStripMenuItem();
             this.contextMenuSettings.SuspendLayout();
