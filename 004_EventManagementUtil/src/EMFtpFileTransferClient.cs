@@ -186,11 +186,12 @@ namespace EventManagementUtil
                     this.On_Transfer_Progress(this, new EMFTPTransferEventArgs(0, strStatus, EMFtpTransferType.UPLOAD, EMFtpProgressType.PARTIAL_PROGRESS, true, m_ftpClient.CurrentDestination));
 
                 string strPath = Path.GetDirectoryName(strFileName);
-                // The path must contain "Files\Layouts", otherwise Substring throws and the error
+                // The path must contain "Files\Layouts" (with the platform's separator, the one
+                // GetDirectoryName gives and Split uses), otherwise Substring throws and the error
                 // is reported below. For example, "C:\App\Files\Layouts\L1" trims to
                 // "Files\Layouts\L1" and splits into three segments, each created and entered in
                 // turn.
-                string strTrimmedPath = strPath.Substring(strPath.IndexOf("Files\\Layouts"));
+                string strTrimmedPath = strPath.Substring(strPath.IndexOf("Files" + Path.DirectorySeparatorChar + "Layouts"));
                 string[] strDirStructure = strTrimmedPath.Split(Path.DirectorySeparatorChar);
                 for (int iDirIndex = 0; iDirIndex < strDirStructure.Length; iDirIndex++)
                 {
