@@ -19,6 +19,7 @@ namespace CMEMServerLib
     public class CMEMManager : EMCommServerEx
     {
         private EMServerSettings m_Settings;
+        private LayoutUpdateCheckService m_UpdateCheckService;
 
         public CMEMManager(EMServerSettings settings)
         {
@@ -39,6 +40,60 @@ namespace CMEMServerLib
         public EMServerSettings Settings
         {
             get { return m_Settings; }
+        }
+
+        /// <summary>
+        /// Listens until StopListening; with SyncWithIxnevioCMS set, layouts are also taken from
+        /// the IxneVio CMS as they are uploaded there.
+        /// </summary>
+        public override bool StartListening()
+        {
+            if (m_Settings.SyncWithIxnevioCMS)
+            {
+                m_UpdateCheckService = new LayoutUpdateCheckService();
+                m_UpdateCheckService.WebserviceURL = m_Settings.ContentUpdationWbserviceUrl;
+                m_UpdateCheckService.WebserviceUserName = m_Settings.WebServiceUsername;
+                m_UpdateCheckService.WebservicePassword = m_Settings.WebservicePassword;
+                m_UpdateCheckService.DisplayBoardName = m_Settings.DisplayBoardName;
+                m_UpdateCheckService.Destination = m_Settings.DisplayBoardName;
+                m_UpdateCheckService.On_StatusChanged += (sender, strStatus) => LogWarning("LayoutUpdateCheckService", strStatus, -1, EMLogLevel.Error);
+                m_UpdateCheckService.On_UpdateFound += UpdateCheckService_On_UpdateFound;
+                m_UpdateCheckService.Start();
+            }
+            return base.StartListening();
+        }
+
+        public override bool StopListening()
+        {
+            if (m_UpdateCheckService != null)
+            {
+                m_UpdateCheckService.Stop();
+                m_UpdateCheckService = null;
+            }
+            return base.StopListening();
+        }
+
+        /// <summary>
+        /// Downloads the layout zip the CMS reports and unzips it into the layouts folder.
+        /// </summary>
+        private void UpdateCheckService_On_UpdateFound(object sender, UpdateFoundEventArgs e)
+        {
+            try
+            {
+                IxneVioLayoutDownloader downloader = new IxneVioLayoutDownloader();
+                downloader.WebserviceUrl = e.WebserviceUrl;
+                downloader.DestinationID = e.Destination;
+                downloader.Username = m_Settings.WebServiceUsername;
+                downloader.Password = m_Settings.WebservicePassword;
+                downloader.LayoutPath = e.LayoutPath;
+                downloader.DownloadFile();
+                EMFileUtility.UnZipFiles(downloader.DownloadedFilePath, ZENMETROPath.GetActualPath("\\Files\\Layouts"), null, true);
+                LogWarning("CMEMManager::UpdateFound", "Layout " + e.LayoutPath + " of " + e.Time + " unzipped", -1, EMLogLevel.Error);
+            }
+            catch (Exception ex)
+            {
+                LogWarning("CMEMManager::UpdateFound", ex.Message, -1, EMLogLevel.Error);
+            }
         }
 
         public void LogWarning(string strSource, string strMessage, int iErrorCode, EMLogLevel level)
