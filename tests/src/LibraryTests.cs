@@ -1,4 +1,9 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Threading;
 using EventManagementUtil;
 using EventManagementUtil.XMLLib.Objects;
 using Xunit;
@@ -10,23 +15,162 @@ namespace Tests
     /// </summary>
     public class LibraryTests
     {
-        [Fact]
-        public void GenerateHtmlContentHoldsAnImageAndATextCell()
+        static T Cell<T>(T cell, int iCol, string strPath) where T : ZENMETROCellBase
         {
-            ZENMETROLayoutSettings layout = Server.Layout(11);
-            ZENMETROImageCell image = new ZENMETROImageCell();
-            image.RowNo = 1;
-            image.ColNo = 2;
-            image.Width = 50;
-            image.Height = 100;
-            image.ItemPathOrURL = "\\Files\\Layouts\\11\\Monitors\\1\\logo.png";
-            layout.ZENMETROCellArray.Add(image);
+            cell.RowNo = 1;
+            cell.ColNo = iCol;
+            cell.Width = 10;
+            cell.Height = 100;
+            cell.ItemPathOrURL = strPath;
+            return cell;
+        }
+
+        static ZENMETROEventProgramCell Program(int iProgramID, string strItem, DateTime start)
+        {
+            ZENMETROEventProgramCell program = new ZENMETROEventProgramCell();
+            program.ProgramID = iProgramID;
+            program.ProgramStartTime = start;
+            program.ProgramEndTime = start.AddMinutes(1);
+            program.IsTimeEnabled = true;
+            ZENMETROEventItemCell item = new ZENMETROEventItemCell();
+            item.EventItemId = iProgramID;
+            item.EventItemFile = new ZENMETROEventItemCell();
+            item.EventItemFile.ItemName = strItem;
+            item.EventItemFile.ItemPathOrURL = "\\Files\\Layouts\\12\\Monitors\\1\\" + strItem;
+            program.EventItemDetails.Add(item);
+            return program;
+        }
+
+        static ZENMETROLayoutSettings LayoutWithEvent(int iLayoutID, DateTime start)
+        {
+            ZENMETROLayoutSettings layout = Server.Layout(iLayoutID);
+            ZENMETROEventCell eventCell = Cell(new ZENMETROEventCell(), 2, string.Empty);
+            eventCell.EventId = 7;
+            eventCell.ProgramDetails.Add(Program(8, "clip.wmv", start));
+            layout.ZENMETROCellArray.Add(eventCell);
+            layout.ZENMETROCellArray.Add(Cell(Program(9, "song.wmv", start), 3, string.Empty));
+            return layout;
+        }
+
+        [Fact]
+        public void GenerateHtmlContentHoldsEveryCellAndWritesTheEventPlaylists()
+        {
+            ZENMETROLayoutSettings layout = LayoutWithEvent(12, DateTime.Now);
+            layout.ZENMETROCellArray.Add(Cell(new ZENMETROImageCell(), 4, "\\Files\\Layouts\\12\\Monitors\\1\\logo.png"));
+            layout.ZENMETROCellArray.Add(Cell(new ZENMETROHtmlPageCell(), 5, "http://127.0.0.1/news"));
+            layout.ZENMETROCellArray.Add(Cell(new ZENMETRODateCell(), 6, "C:\\App\\Files\\Layouts\\12\\Monitors\\1\\clock.swf"));
+            layout.ZENMETROCellArray.Add(Cell(new DNBWMVMovieCell(), 7, "\\Files\\Layouts\\12\\Monitors\\1\\movie.wmv"));
 
             string strHtml = layout.GenerateHTMLContent();
 
-            Assert.Contains("Welcome 11", strHtml);
-            Assert.Contains("logo.png", strHtml);
-            Assert.Contains("function ReloadCellItem", strHtml);
+            foreach (string strPart in new[] { "Welcome 12", "logo.png", "http://127.0.0.1/news", "clock.swf", "movie.wmv", "EventPlaylist7.asx", "ProgramPlaylist9.asx" })
+            {
+                Assert.Contains(strPart, strHtml);
+            }
+            string strFolder = ZENMETROPath.GetPlaylistFilePath("1", 12);
+            Assert.Contains("clip.wmv", File.ReadAllText(Path.Combine(strFolder, "EventPlaylist7.asx")));
+            Assert.Contains("song.wmv", File.ReadAllText(Path.Combine(strFolder, "ProgramPlaylist9.asx")));
+        }
+
+        [Fact]
+        public void SchedulerInitialisesThenTriggersTheStartOfAProgram()
+        {
+            ZENMETROLayoutSettings layout = LayoutWithEvent(13, DateTime.Now.AddSeconds(2));
+            ((ZENMETROEventCell)layout.ZENMETROCellArray[1]).EnableDate = true;
+            ((ZENMETROEventCell)layout.ZENMETROCellArray[1]).StartDate = DateTime.Now;
+            ((ZENMETROEventCell)layout.ZENMETROCellArray[1]).EndDate = DateTime.Now.AddDays(1);
+            List<string> events = new List<string>();
+            EMScheduler scheduler = new EMScheduler(layout);
+            scheduler.On_Initialization += info => events.Add("init");
+            scheduler.Scheduled_DateTime_Happened += (sender, e) => { lock (events) events.Add(e.TriggerType + " " + e.TriggerInfo.ScheduleData.PlaylistFileName); };
+            scheduler.StartScheduling();
+            for (int i = 0; i < 50 && !events.Any(e => e.StartsWith("START") && e.EndsWith("ProgramPlaylist9.asx")); i++)
+            {
+                Thread.Sleep(100);
+            }
+            scheduler.Stop();
+            Assert.Equal("init", events[0]);
+            Assert.Contains(events, e => e.StartsWith("START") && e.EndsWith("ProgramPlaylist9.asx"));
+        }
+
+        [Fact]
+        public void PlaylistWrittenToAFileReadsBackTheSameItems()
+        {
+            ZENMETROPlayList playList = new ZENMETROPlayList();
+            playList.PlayListItems.Add(new ZENMETROPlayListItem("one", "a.wmv"));
+            playList.PlayListItems.Add(new ZENMETROPlayListItem("two", "b.wmv"));
+            playList.CreatePlaylistFile("list.asx");
+
+            ZENMETROPlayList read = ZENMETROPlayList.FromString(File.ReadAllText("list.asx"));
+
+            Assert.Equal(new[] { "one", "two" }, read.PlayListItems.Cast<ZENMETROPlayListItem>().Select(i => i.Title));
+        }
+
+        [Fact]
+        public void FilesAreCopiedAndZipsExtractedInsideTheFolderOnly()
+        {
+            File.WriteAllText("source.txt", "copied");
+            File.Delete("target.txt");
+            EMFileUtility copier = new EMFileUtility("source.txt", "target.txt");
+            EMFileUtilityEventArgs result = null;
+            copier.Copy_Completed += (sender, e) => result = e;
+            copier.StartCopy();
+            for (int i = 0; i < 50 && result == null; i++)
+            {
+                Thread.Sleep(50);
+            }
+            Assert.True(result.WasSuccessfull, result.ErrorMessage);
+            Assert.Equal("copied", File.ReadAllText("target.txt"));
+
+            string strFolder = Path.Combine(Path.GetTempPath(), "unzip" + Guid.NewGuid().ToString("N"));
+            using (ZipArchive zip = ZipFile.Open("layout.zip", ZipArchiveMode.Create))
+            {
+                foreach (string strEntry in new[] { "14/Default.html", "14/desktop.ini", "../escaped.html" })
+                {
+                    using (StreamWriter writer = new StreamWriter(zip.CreateEntry(strEntry).Open()))
+                    {
+                        writer.Write(strEntry);
+                    }
+                }
+            }
+            EMFileUtility.UnZipFiles("layout.zip", strFolder, null, true);
+            Assert.Equal("14/Default.html", File.ReadAllText(Path.Combine(strFolder, "14", "Default.html")));
+            Assert.False(File.Exists(Path.Combine(strFolder, "14", "desktop.ini")));
+            Assert.False(File.Exists(Path.Combine(Path.GetTempPath(), "escaped.html")));
+            Assert.False(File.Exists("layout.zip"));
+        }
+
+        [Fact]
+        public void LayoutGroupsSavedLoadBackWithTheSelection()
+        {
+            ZENMETROLayoutGroupCollection groups = new ZENMETROLayoutGroupCollection();
+            foreach (string strName in new[] { "Morning", "Evening" })
+            {
+                ZENMETROLayoutGroup group = new ZENMETROLayoutGroup();
+                group.Name = strName;
+                ZENMETROLayoutViewSettings item = new ZENMETROLayoutViewSettings();
+                item.Layout = Server.Layout(15);
+                group.LayoutViewSettingsCollection.Add(item);
+                groups.Add(group);
+            }
+            groups[1].Selected = true;
+            groups.Save();
+
+            ZENMETROLayoutGroupCollection loaded = ZENMETROLayoutGroupCollection.Load();
+
+            Assert.Equal(new[] { "Morning", "Evening" }, loaded.ToArray().Select(g => g.Name));
+            Assert.Equal("Evening", loaded.GetSelectedLayoutGroup().Name);
+            Assert.Equal(15, loaded[0].LayoutViewSettingsCollection[0].Layout.LayoutID);
+        }
+
+        [Fact]
+        public void ErrorsAreAppendedToTheLogBesideTheExecutable()
+        {
+            string strLog = Path.Combine(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), "ErrorLog.txt");
+            string strMessage = "test error " + Guid.NewGuid();
+            ErrorManager.Log(LOG_TYPE.ERROR, strMessage, 42);
+            Assert.Contains("Error Code :42", File.ReadAllText(strLog));
+            Assert.Contains(strMessage, File.ReadAllText(strLog));
         }
     }
 }
