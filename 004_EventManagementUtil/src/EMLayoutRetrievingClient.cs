@@ -78,6 +78,10 @@ namespace EventManagementUtil
                 ConnectToServer(m_Destination.ServerIPAddress, m_Destination.ServerPort);
 
                 SendData(strRequestObject);
+
+                // ReceiveData hands the reply to OnReceiveData, which raises the completion.
+                string strResponse = string.Empty;
+                ReceiveData(ref strResponse);
             }
             catch (Exception objException)
             {

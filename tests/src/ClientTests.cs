@@ -1,0 +1,205 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Threading;
+using EventManagementUtil;
+using EventManagementUtil.EMXMLSerializer;
+using EventManagementUtil.XMLLib.Objects;
+using EventManagementUtil.XMLLib.Request;
+using EventManagementUtil.XMLLib.Response;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// EventManagementUtil's clients, as a management console uses them, against the display
+    /// server on a free 127.0.0.1 port.
+    /// </summary>
+    public class ClientTests
+    {
+        sealed class ReplyForm : EMBaseForm
+        {
+            public string Reply;
+
+            public override void OnReceiveData(string strData)
+            {
+                Reply = strData;
+            }
+        }
+
+        static DestinationInfoCollection Destinations(DestinationInfo destination)
+        {
+            DestinationInfoCollection destinations = new DestinationInfoCollection();
+            destinations.Add(destination);
+            return destinations;
+        }
+
+        static List<HttpDataTransferEventArgs> Run(HttpFileTranferZENMETROClient client, out bool bSucceeded)
+        {
+            List<HttpDataTransferEventArgs> progress = new List<HttpDataTransferEventArgs>();
+            ManualResetEvent done = new ManualResetEvent(false);
+            bool bResult = false;
+            client.ProgressChanged += (sender, e) => { lock (progress) progress.Add((HttpDataTransferEventArgs)e.UserState); };
+            client.RunWorkerCompleted += (sender, e) => { bResult = (bool)e.Result; done.Set(); };
+            client.RunWorkerAsync();
+            Assert.True(done.WaitOne(30000));
+            bSucceeded = bResult;
+            return progress;
+        }
+
+        static ZENMETROLayoutSettings Layout(int iLayoutID)
+        {
+            ZENMETROLayoutSettings layout = Server.Layout(iLayoutID);
+            layout.Tag = new ZENMETROItemBlockDataCollection();
+            return layout;
+        }
+
+        [Fact]
+        public void ALayoutIsSentAndSetAsTheDefault()
+        {
+            using (Server server = new Server())
+            {
+                HttpFileTranferZENMETROClient client = new HttpFileTranferZENMETROClient();
+                client.Destinations = Destinations(server.Destination());
+                client.Layouts.Add(Layout(141));
+                client.SetThisLayoutAsDefaultLayout = true;
+                List<string> sent = new List<string>();
+                client.OnSingleLayoutSend += (sender, e) => sent.Add(e.Layout.ZENMETROLayoutName);
+                bool bSucceeded;
+                Run(client, out bSucceeded);
+                Assert.True(bSucceeded);
+                Assert.Equal(new[] { "Layout141" }, sent);
+                Assert.True(File.Exists(Path.Combine(ZENMETROPath.GetPathTillLayoutID("141"), "Monitors", "0", "Default.html")));
+                Assert.Equal(141, EMServerSettings.LoadServerSettings().LastSetLayout.LayoutID);
+            }
+        }
+
+        [Fact]
+        public void ALayoutGroupIsSentAndStored()
+        {
+            using (Server server = new Server())
+            {
+                ZENMETROLayoutGroup group = new ZENMETROLayoutGroup();
+                group.Name = "Hall";
+                foreach (int iLayoutID in new[] { 142, 143 })
+                {
+                    ZENMETROLayoutViewSettings item = new ZENMETROLayoutViewSettings();
+                    item.Layout = Layout(iLayoutID);
+                    group.LayoutViewSettingsCollection.Add(item);
+                }
+                ZENMETROLayoutGroupCollection groups = new ZENMETROLayoutGroupCollection();
+                groups.Add(group);
+                HttpFileTranferZENMETROClient client = new HttpFileTranferZENMETROClient(ZENMETROHttpClentMode.LAYOUT_GROUP_TRANSFER_MODE, Destinations(server.Destination()), groups);
+                client.SetThisLayoutAsDefaultLayout = true;
+                bool bSucceeded;
+                Run(client, out bSucceeded);
+                Assert.True(bSucceeded);
+                EMServerSettings saved = EMServerSettings.LoadServerSettings();
+                Assert.Equal("SetMultipleLayoutReq", saved.LastRequestName);
+                Assert.Equal("Hall", saved.MultipleLayoutShowSettings.LayoutGroup.Name);
+            }
+        }
+
+        [Fact]
+        public void AnUnreachableDisplayIsReportedAsAFailedTransfer()
+        {
+            HttpFileTranferZENMETROClient client = new HttpFileTranferZENMETROClient();
+            client.Destinations = Destinations(new DestinationInfo(1, "127.0.0.1", Server.FreePort(), new EMMonitorInfo()));
+            client.Layouts.Add(Layout(144));
+            bool bSucceeded;
+            List<HttpDataTransferEventArgs> progress = Run(client, out bSucceeded);
+            Assert.False(bSucceeded);
+            Assert.Contains(progress, p => p.ErrorOccured);
+        }
+
+        [Fact]
+        public void CommandsGetTheirResponses()
+        {
+            using (Server server = new Server())
+            {
+                HttpReqZENMETROClient client = new HttpReqZENMETROClient();
+                getSystemInfoResp info = (getSystemInfoResp)client.Send(server.Destination(), new getSystemInfoReq());
+                Assert.Equal(server.Settings.Port.ToString(), info.SystemInfo.sysPort);
+                StartZENMETROViewerResp started = (StartZENMETROViewerResp)client.Send(server.Destination(), new StartZENMETROViewerReq());
+                Assert.False(started.RespData.Status);
+            }
+        }
+
+        [Fact]
+        public void TheDesktopImageComesFromTheViewer()
+        {
+            using (Server server = new Server())
+            {
+                DNBTCPClientListener viewer = new DNBTCPClientListener(server.Settings.StartViewerPort);
+                viewer.On_Request_Received += strXml =>
+                {
+                    DesktopImageViewerResp resp = new DesktopImageViewerResp();
+                    resp.Succeeded = true;
+                    using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(4, 3))
+                    using (MemoryStream stream = new MemoryStream())
+                    {
+                        bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                        resp.Base64 = Convert.ToBase64String(stream.ToArray());
+                    }
+                    return new EventManagementXMLSerializer().SerializeEMXMLObject(resp);
+                };
+                viewer.StartListening();
+                try
+                {
+                    EMDNBMonitoringClient client = new EMDNBMonitoringClient(Destinations(server.Destination()), 1);
+                    EMDNBMonitoringEventArgs received = null;
+                    client.On_Desktop_Image_Received += (sender, e) => received = e;
+                    DesktopImageResp image = client.GetDesktopImage(server.Destination());
+                    Assert.True(image.Succeeded);
+                    Assert.Equal(4, received.DeskTopImage.Width);
+                }
+                finally
+                {
+                    viewer.StopListening();
+                }
+            }
+        }
+
+        [Fact]
+        public void TheLayoutListIsReadAndCompletes()
+        {
+            using (Server server = new Server())
+            {
+                bool? bCompleted = null;
+                EMLayoutRetrievingClient client = new EMLayoutRetrievingClient(server.Destination(), new RetrieveLayoutDetailsReq());
+                client.On_Error_Occured += (sender, e) => { };
+                client.On_Retrieval_Progress += (sender, e) => { };
+                client.On_Retrieval_Complettion += (sender, b) => bCompleted = b;
+                client.RetrieveLayoutAsynchronously();
+                for (int i = 0; i < 100 && bCompleted == null; i++)
+                {
+                    Thread.Sleep(50);
+                }
+                Assert.True(bCompleted);
+            }
+        }
+
+        [Fact]
+        public void WebAndWindowsAppClientsReceiveTheReply()
+        {
+            using (Server server = new Server())
+            {
+                string strRequest = new EventManagementXMLSerializer().SerializeEMXMLObject(new SystemInfoRequestEx());
+
+                EMWebAppCommClient webClient = new EMWebAppCommClient();
+                webClient.ConnectToServer("127.0.0.1", server.Manager.Port);
+                Assert.True(webClient.SendData(strRequest));
+                string strReply = string.Empty;
+                webClient.ReceiveData(ref strReply);
+                Assert.Contains("<SystemInfoResponseEx", strReply);
+
+                ReplyForm form = new ReplyForm();
+                EMWindowsAppCommClient windowsClient = new EMWindowsAppCommClient(form);
+                windowsClient.ConnectToServer("127.0.0.1", server.Manager.Port);
+                Assert.True(windowsClient.SendData(strRequest));
+                Assert.Contains("<SystemInfoResponseEx", form.Reply);
+            }
+        }
+    }
+}
