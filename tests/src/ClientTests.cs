@@ -131,21 +131,15 @@ namespace Tests
         {
             using (Server server = new Server())
             {
-                DNBTCPClientListener viewer = new DNBTCPClientListener(server.Settings.StartViewerPort);
-                viewer.On_Request_Received += strXml =>
+                DesktopImageViewerResp resp = new DesktopImageViewerResp();
+                resp.Succeeded = true;
+                using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(4, 3))
+                using (MemoryStream stream = new MemoryStream())
                 {
-                    DesktopImageViewerResp resp = new DesktopImageViewerResp();
-                    resp.Succeeded = true;
-                    using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(4, 3))
-                    using (MemoryStream stream = new MemoryStream())
-                    {
-                        bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
-                        resp.Base64 = Convert.ToBase64String(stream.ToArray());
-                    }
-                    return new EventManagementXMLSerializer().SerializeEMXMLObject(resp);
-                };
-                viewer.StartListening();
-                try
+                    bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                    resp.Base64 = Convert.ToBase64String(stream.ToArray());
+                }
+                using (new FakeViewer(server.Settings.StartViewerPort, resp))
                 {
                     EMDNBMonitoringClient client = new EMDNBMonitoringClient(Destinations(server.Destination()), 1);
                     EMDNBMonitoringEventArgs received = null;
@@ -153,10 +147,6 @@ namespace Tests
                     DesktopImageResp image = client.GetDesktopImage(server.Destination());
                     Assert.True(image.Succeeded);
                     Assert.Equal(4, received.DeskTopImage.Width);
-                }
-                finally
-                {
-                    viewer.StopListening();
                 }
             }
         }

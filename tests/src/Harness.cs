@@ -4,6 +4,8 @@ using System.Linq;
 using System.Net.NetworkInformation;
 using System.Net;
 using System.Net.Sockets;
+using System.Collections.Generic;
+using System.Xml;
 using System.Threading;
 using CMEMServerLib;
 using EventManagementUtil;
@@ -107,6 +109,33 @@ namespace Tests
         public void Dispose()
         {
             Manager.StopListening();
+        }
+    }
+
+    /// <summary>
+    /// Answers every viewer request with the given object and keeps the root names it got.
+    /// </summary>
+    internal sealed class FakeViewer : IDisposable
+    {
+        public readonly List<string> Requests = new List<string>();
+        readonly DNBTCPClientListener m_Listener;
+
+        public FakeViewer(int iPort, object reply)
+        {
+            m_Listener = new DNBTCPClientListener(iPort);
+            m_Listener.On_Request_Received += strXml =>
+            {
+                XmlDocument doc = new XmlDocument();
+                doc.LoadXml(strXml);
+                Requests.Add(doc.DocumentElement.Name);
+                return new EventManagementXMLSerializer().SerializeEMXMLObject(reply);
+            };
+            m_Listener.StartListening();
+        }
+
+        public void Dispose()
+        {
+            m_Listener.StopListening();
         }
     }
 }

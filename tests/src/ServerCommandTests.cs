@@ -17,33 +17,6 @@ namespace Tests
     /// </summary>
     public class ServerCommandTests
     {
-        /// <summary>
-        /// Answers every viewer request with the given object and keeps the root names it got.
-        /// </summary>
-        sealed class FakeViewer : IDisposable
-        {
-            public readonly List<string> Requests = new List<string>();
-            readonly DNBTCPClientListener m_Listener;
-
-            public FakeViewer(int iPort, object reply)
-            {
-                m_Listener = new DNBTCPClientListener(iPort);
-                m_Listener.On_Request_Received += strXml =>
-                {
-                    XmlDocument doc = new XmlDocument();
-                    doc.LoadXml(strXml);
-                    Requests.Add(doc.DocumentElement.Name);
-                    return new EventManagementXMLSerializer().SerializeEMXMLObject(reply);
-                };
-                m_Listener.StartListening();
-            }
-
-            public void Dispose()
-            {
-                m_Listener.StopListening();
-            }
-        }
-
         static StartViewerResp Started()
         {
             StartViewerResp resp = new StartViewerResp();
