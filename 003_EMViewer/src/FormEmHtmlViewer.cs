@@ -208,6 +208,11 @@ namespace EMViewer
         {
             m_GroupTimer.Stop();
             m_Group = null;
+            StopScheduler();
+        }
+
+        private void StopScheduler()
+        {
             if (m_Scheduler != null)
             {
                 m_Scheduler.Stop();
@@ -290,11 +295,7 @@ namespace EMViewer
             showLog.Add(showInfo);
             showLog.Save();
 
-            if (m_Scheduler != null)
-            {
-                m_Scheduler.Stop();
-                m_Scheduler = null;
-            }
+            StopScheduler();
             if (layout.ZENMETROCellArray.Any(cell => cell.CellType == ZENMETROCellType.ZENMETROEventCell || cell.CellType == ZENMETROCellType.ZENMETROEventProgramCell))
             {
                 m_Scheduler = new EMScheduler(layout);
