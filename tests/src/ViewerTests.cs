@@ -71,8 +71,19 @@ namespace Tests
 
             public ZENMETROLayoutShowStatsInfo[] ShowLog()
             {
-                string strLog = File.ReadAllText(Path.Combine(Folder, "LayoutShowLog.config"));
-                return Server.Deserialize<ZENMETROLayoutShowStatsInfoCollection>(strLog).Cast<ZENMETROLayoutShowStatsInfo>().ToArray();
+                // The viewer listens before it shows its start content, so the log may lag the port.
+                for (int i = 0; ; i++)
+                {
+                    try
+                    {
+                        string strLog = File.ReadAllText(Path.Combine(Folder, "LayoutShowLog.config"));
+                        return Server.Deserialize<ZENMETROLayoutShowStatsInfoCollection>(strLog).Cast<ZENMETROLayoutShowStatsInfo>().ToArray();
+                    }
+                    catch (Exception) when (i < 100)
+                    {
+                        Thread.Sleep(50);
+                    }
+                }
             }
 
             public void Dispose()
