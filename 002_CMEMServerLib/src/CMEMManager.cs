@@ -56,7 +56,7 @@ namespace CMEMServerLib
                 m_UpdateCheckService.WebservicePassword = m_Settings.WebservicePassword;
                 m_UpdateCheckService.DisplayBoardName = m_Settings.DisplayBoardName;
                 m_UpdateCheckService.Destination = m_Settings.DisplayBoardName;
-                m_UpdateCheckService.On_StatusChanged += (sender, strStatus) => LogWarning("LayoutUpdateCheckService", strStatus, -1, EMLogLevel.Error);
+                m_UpdateCheckService.On_StatusChanged += new LayoutUpdateCheckService.OnStatusChanged(UpdateCheckService_On_StatusChanged);
                 m_UpdateCheckService.On_UpdateFound += UpdateCheckService_On_UpdateFound;
                 m_UpdateCheckService.Start();
             }
@@ -71,6 +71,11 @@ namespace CMEMServerLib
                 m_UpdateCheckService = null;
             }
             return base.StopListening();
+        }
+
+        private void UpdateCheckService_On_StatusChanged(object sender, string strStatus)
+        {
+            LogWarning("LayoutUpdateCheckService", strStatus, -1, EMLogLevel.INFO);
         }
 
         /// <summary>
@@ -88,7 +93,7 @@ namespace CMEMServerLib
                 downloader.LayoutPath = e.LayoutPath;
                 downloader.DownloadFile();
                 EMFileUtility.UnZipFiles(downloader.DownloadedFilePath, ZENMETROPath.GetActualPath("\\Files\\Layouts"), null, true);
-                LogWarning("CMEMManager::UpdateFound", "Layout " + e.LayoutPath + " of " + e.Time + " unzipped", -1, EMLogLevel.Error);
+                LogWarning("CMEMManager::UpdateFound", "Layout " + e.LayoutPath + " of " + e.Time + " unzipped", -1, EMLogLevel.INFO);
             }
             catch (Exception ex)
             {
@@ -96,9 +101,14 @@ namespace CMEMServerLib
             }
         }
 
+        /// <summary>
+        /// Errors are always written; INFO and All only when the settings' LogLevel is below
+        /// LOG_LEVEL_ERROR; None never.
+        /// </summary>
         public void LogWarning(string strSource, string strMessage, int iErrorCode, EMLogLevel level)
         {
-            if (level == EMLogLevel.Error || level == EMLogLevel.elError)
+            bool bDetailed = m_Settings.LogLevel < EventManagementUtil.XMLLib.Objects.EMLogLevel.LOG_LEVEL_ERROR;
+            if (level == EMLogLevel.Error || level == EMLogLevel.elError || (bDetailed && (level == EMLogLevel.INFO || level == EMLogLevel.All)))
             {
                 ErrorManager.Log(LOG_TYPE.ERROR, strSource + " " + strMessage, iErrorCode);
             }

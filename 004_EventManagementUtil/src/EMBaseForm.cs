@@ -4,16 +4,12 @@ namespace EventManagementUtil
 {
     /// <summary>
     /// Base of the forms that own an EMWindowsAppCommClient: the client hands its errors and the
-    /// replies it receives to these two methods, which a derived form overrides.
+    /// replies it receives to these two methods, which a derived form implements.
     /// </summary>
-    public class EMBaseForm : Form
+    public abstract class EMBaseForm : Form
     {
-        public virtual void OnError(string strErrorDesc, int iErrorCode)
-        {
-        }
+        public abstract void OnError(string strErrorDesc, int iErrorCode);
 
-        public virtual void OnReceiveData(string strData)
-        {
-        }
+        public abstract void OnReceiveData(string strData);
     }
 }

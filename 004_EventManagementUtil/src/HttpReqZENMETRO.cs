@@ -249,6 +249,10 @@ namespace EventManagementUtil
             {
                 return typeof(StartZENMETROViewerResp);
             }
+            else if (Request is RestartZENMETROViewerReq)
+            {
+                return typeof(RestartZENMETROViewerResp);
+            }
             else if (Request is RetrieveLayoutShowLogReq)
             {
                 return typeof(RetrieveLayoutShowLogResp);

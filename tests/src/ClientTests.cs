@@ -22,6 +22,11 @@ namespace Tests
         {
             public string Reply;
 
+            public override void OnError(string strErrorDesc, int iErrorCode)
+            {
+                Reply = strErrorDesc;
+            }
+
             public override void OnReceiveData(string strData)
             {
                 Reply = strData;

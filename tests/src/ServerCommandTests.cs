@@ -110,7 +110,9 @@ namespace Tests
                 }
                 using (FakeViewer viewer = new FakeViewer(server.Settings.StartViewerPort, Started()))
                 {
-                    Assert.True(server.Post<RestartZENMETROViewerResp>(new RestartZENMETROViewerReq()).RespData.Status);
+                    // Sent as a console sends it, so the reply is read as RestartZENMETROViewerResp.
+                    RestartZENMETROViewerResp restarted = (RestartZENMETROViewerResp)new HttpReqZENMETROClient().Send(server.Destination(), new RestartZENMETROViewerReq());
+                    Assert.True(restarted.RespData.Status);
                     Assert.Equal(new[] { "RestartZENMETROViewerReq" }, viewer.Requests);
                 }
                 DesktopImageViewerResp image = new DesktopImageViewerResp();
