@@ -143,6 +143,27 @@ namespace Tests
         }
 
         [Fact]
+        public void InfoIsLoggedOnlyBelowTheErrorLevelAndErrorsAlways()
+        {
+            string strLog = Path.Combine(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), "ErrorLog.txt");
+            foreach (EMLogLevel logLevel in new[] { EMLogLevel.LOG_LEVEL_ERROR, EMLogLevel.LOG_LEVEL_DEBUG })
+            {
+                EMServerSettings settings = new EMServerSettings();
+                settings.LogLevel = logLevel;
+                CMEMServerLib.CMEMManager manager = new CMEMServerLib.CMEMManager(settings);
+                string strMarker = Guid.NewGuid().ToString("N");
+                manager.LogWarning("info", strMarker, -1, CMEMServerLib.EMLogLevel.INFO);
+                manager.LogWarning("none", strMarker, -1, CMEMServerLib.EMLogLevel.None);
+                manager.LogWarning("error", strMarker, -1, CMEMServerLib.EMLogLevel.Error);
+                string strText = File.ReadAllText(strLog);
+                Assert.Contains("error " + strMarker, strText);
+                Assert.Equal(logLevel == EMLogLevel.LOG_LEVEL_DEBUG, strText.Contains("info " + strMarker));
+                Assert.DoesNotContain("none " + strMarker, strText);
+            }
+        }
+
+        [Fact]
+        // Needs no EMHtmlViewer process running on the machine: the server checks for one by name.
         public void StartViewerWithNoViewerRunningFails()
         {
             using (Server server = new Server())
