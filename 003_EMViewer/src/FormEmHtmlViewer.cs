@@ -3,7 +3,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using EventManagementUtil;
@@ -21,6 +21,8 @@ namespace EMViewer
     /// </summary>
     public class FormEmHtmlViewer : Form
     {
+        private delegate string delegateShowContents(string strMode, bool bViewerStartUp);
+
         private WebBrowserUtility.EMViewer m_Viewer;
         private EMServerSettings m_Settings;
         private DNBTCPClientListener m_Listener;
@@ -65,7 +67,7 @@ namespace EMViewer
             this.Text = "EMHtmlViewer";
             this.Size = new Size(800, 600);
             m_GroupTimer = new Timer();
-            m_GroupTimer.Tick += delegate { ShowNextInGroup(); };
+            m_GroupTimer.Tick += new EventHandler(GroupTimer_Tick);
         }
 
         public bool FullScreen
@@ -92,7 +94,7 @@ namespace EMViewer
             if (m_Settings != null)
             {
                 m_Listener = new DNBTCPClientListener(m_Settings.StartViewerPort);
-                m_Listener.On_Request_Received += HandleViewerRequest;
+                m_Listener.On_Request_Received += new DNBTCPClientListener.delegateRequestReceived(HandleViewerRequest);
                 m_Listener.StartListening();
                 ShowContents(m_Settings.LastRequestName, true);
             }
@@ -135,7 +137,7 @@ namespace EMViewer
                         {
                             m_Settings = objStartReq.Settings;
                         }
-                        string strShown = (string)this.Invoke(new Func<string>(() => ShowContents(objStartReq.Mode, false)));
+                        string strShown = (string)this.Invoke(new delegateShowContents(ShowContents), new object[] { objStartReq.Mode, false });
                         return serializer.SerializeEMXMLObject(ViewerResp(true, strShown));
 
                     case "RestartZENMETROViewerReq":
@@ -144,7 +146,7 @@ namespace EMViewer
                         return serializer.SerializeEMXMLObject(ViewerResp(true, "Viewer restarting"));
 
                     case "StopViewerReq":
-                        this.Invoke(new MethodInvoker(delegate { StopContents(); m_Viewer.Html = string.Empty; }));
+                        this.Invoke(new MethodInvoker(StopViewer));
                         StopViewerResp objStopResp = new StopViewerResp();
                         objStopResp.Status = true;
                         objStopResp.Message = "Viewer stopped";
@@ -201,7 +203,17 @@ namespace EMViewer
                     m_Viewer.Start(m_Settings.URLViewSettings.ViewerUrlSettings.ViewerUrl);
                     return "Showing " + m_Settings.URLViewSettings.ViewerUrlSettings.ViewerUrl;
             }
+            StopViewer();
             return "Nothing to show for '" + strMode + "'";
+        }
+
+        /// <summary>
+        /// Stops what is shown and clears the page.
+        /// </summary>
+        private void StopViewer()
+        {
+            StopContents();
+            m_Viewer.Html = string.Empty;
         }
 
         private void StopContents()
@@ -232,9 +244,15 @@ namespace EMViewer
             return "Showing layout group " + group.Name;
         }
 
+        private void GroupTimer_Tick(object sender, EventArgs e)
+        {
+            ShowNextInGroup();
+        }
+
         /// <summary>
         /// Shows the group's next layout that is due at this time of day for its interval. With
-        /// LoopItems the group wraps round; otherwise it stays on the last layout.
+        /// LoopItems the group wraps round; otherwise it stays on the last layout. When none is
+        /// due, the group is checked again on the timer's next tick.
         /// </summary>
         private void ShowNextInGroup()
         {
@@ -266,6 +284,7 @@ namespace EMViewer
                 m_GroupTimer.Start();
                 return;
             }
+            m_GroupTimer.Start();
         }
 
         private static bool IsDueNow(ZENMETROMultipleLayoutShowTime showTime)
@@ -296,20 +315,38 @@ namespace EMViewer
             showLog.Save();
 
             StopScheduler();
-            if (layout.ZENMETROCellArray.Any(cell => cell.CellType == ZENMETROCellType.ZENMETROEventCell || cell.CellType == ZENMETROCellType.ZENMETROEventProgramCell))
+            bool bScheduled = false;
+            foreach (ZENMETROCellBase cell in layout.ZENMETROCellArray)
+            {
+                if (cell.CellType == ZENMETROCellType.ZENMETROEventCell || cell.CellType == ZENMETROCellType.ZENMETROEventProgramCell)
+                {
+                    bScheduled = true;
+                }
+            }
+            if (bScheduled)
             {
                 m_Scheduler = new EMScheduler(layout);
-                m_Scheduler.On_Initialization += PlayScheduledItem;
-                m_Scheduler.Scheduled_DateTime_Happened += delegate (object sender, EMSchedulerEventArgs e)
-                {
-                    if (e.TriggerType == EM_TRIGGER_TYPE.START)
-                    {
-                        PlayScheduledItem(e.TriggerInfo);
-                    }
-                };
+                m_Scheduler.On_Initialization += new EMScheduler.delegateOnInitialization(PlayScheduledItem);
+                m_Scheduler.Scheduled_DateTime_Happened += new EMScheduler.delegateScheduled_DateTime_Happened(Scheduler_Scheduled_DateTime_Happened);
                 m_Scheduler.StartScheduling();
             }
             return "Showing " + strFile;
+        }
+
+        /// <summary>
+        /// A start plays the trigger's items; an end plays its cell's playlist with no items.
+        /// </summary>
+        private void Scheduler_Scheduled_DateTime_Happened(object Sender, EMSchedulerEventArgs e)
+        {
+            if (e.TriggerType == EM_TRIGGER_TYPE.START)
+            {
+                PlayScheduledItem(e.TriggerInfo);
+            }
+            else if (e.TriggerType == EM_TRIGGER_TYPE.END)
+            {
+                EMScheduleData data = e.TriggerInfo.ScheduleData;
+                PlayScheduledItem(new EMSchedulerTriggerInfo(DateTime.Now, new EMScheduleData(data.PlaylistFileName, new ZENMETROPlayListItems(), data.MediaPlayerID, data.TriggerDataType)));
+            }
         }
 
         /// <summary>
@@ -368,7 +405,12 @@ namespace EMViewer
             // On Windows the process is this program, whose path is args[0]; under Mono the process
             // is the runtime and args[0] the program it runs.
             int iFirst = string.Equals(Path.GetFullPath(args[0]), strProcessPath, StringComparison.OrdinalIgnoreCase) ? 1 : 0;
-            ProcessStartInfo startInfo = new ProcessStartInfo(strProcessPath, string.Join(" ", args.Skip(iFirst).Select(a => "\"" + a + "\"")));
+            StringBuilder arguments = new StringBuilder();
+            for (int iArg = iFirst; iArg < args.Length; iArg++)
+            {
+                arguments.Append(" \"").Append(args[iArg]).Append("\"");
+            }
+            ProcessStartInfo startInfo = new ProcessStartInfo(strProcessPath, arguments.ToString().TrimStart());
             startInfo.UseShellExecute = false;
             startInfo.WorkingDirectory = Environment.CurrentDirectory;
             m_Listener.StopListening();

@@ -25,7 +25,7 @@ namespace Tests
             return cell;
         }
 
-        static ZENMETROEventProgramCell Program(int iProgramID, string strItem, DateTime start)
+        internal static ZENMETROEventProgramCell Program(int iProgramID, string strItem, DateTime start)
         {
             ZENMETROEventProgramCell program = new ZENMETROEventProgramCell();
             program.ProgramID = iProgramID;

@@ -24,6 +24,7 @@ namespace Tests
             public readonly string Folder = Path.Combine(Path.GetTempPath(), "viewer" + Guid.NewGuid().ToString("N"));
             public readonly int Port;
             public readonly Process Process;
+            readonly int[] m_Before = Array.ConvertAll(Process.GetProcessesByName("EMHtmlViewer"), p => p.Id);
 
             public Viewer(EMServerSettings settings, params string[] args)
             {
@@ -86,11 +87,22 @@ namespace Tests
                 }
             }
 
+            /// <summary>
+            /// Ends the viewer this started and any EMHtmlViewer it restarted as, not one that was
+            /// already running.
+            /// </summary>
             public void Dispose()
             {
+                if (!Process.HasExited)
+                {
+                    Process.Kill();
+                }
                 foreach (Process process in Process.GetProcessesByName("EMHtmlViewer"))
                 {
-                    process.Kill();
+                    if (!m_Before.Contains(process.Id))
+                    {
+                        process.Kill();
+                    }
                 }
             }
         }
@@ -179,6 +191,57 @@ namespace Tests
                 // Without LoopItems the group stays on its last layout.
                 Assert.Equal(new[] { 111, 112 }, viewer.ShowLog().Select(s => s.LayoutID));
             }
+        }
+
+        [Fact]
+        public void AGroupWaitsForTheWindowOfItsLayout()
+        {
+            DateTime opens = DateTime.Now.AddSeconds(4);
+            ZENMETROLayoutViewSettings item = GroupItem(141);
+            item.ShowTime = new ZENMETROMultipleLayoutShowTime("Later", opens, opens.AddMinutes(1));
+            EMServerSettings settings = Settings("SetMultipleLayoutReq");
+            settings.MultipleLayoutShowSettings = new SetMultipleLayoutReq();
+            settings.MultipleLayoutShowSettings.LayoutGroup.LayoutViewSettingsCollection.Add(item);
+            using (Viewer viewer = new Viewer(settings))
+            {
+                Assert.True(viewer.WaitForPort());
+                Thread.Sleep(Math.Max(0, (int)(opens - DateTime.Now).TotalMilliseconds));
+                ZENMETROLayoutShowStatsInfo shown = viewer.ShowLog().Single();
+                Assert.Equal(141, shown.LayoutID);
+                Assert.True(shown.Time >= opens.AddSeconds(-1), shown.Time.ToString("HH:mm:ss.fff"));
+            }
+        }
+
+        [Fact]
+        public void AProgramsEndEmptiesItsCellsPlaylist()
+        {
+            DateTime start = DateTime.Now.AddSeconds(5);
+            ZENMETROEventProgramCell program = LibraryTests.Program(15, "song.wmv", start);
+            program.ProgramEndTime = start.AddSeconds(2);
+            EMServerSettings settings = Settings("StartStreamingReq");
+            settings.LastSetLayout = Server.Layout(151);
+            settings.LastSetLayout.ZENMETROCellArray.Add(program);
+            string strPlaylist = Path.Combine(ZENMETROPath.GetPlaylistFilePath("1", 151), "ProgramPlaylist15.asx");
+            File.Delete(strPlaylist);
+            using (Viewer viewer = new Viewer(settings))
+            {
+                Assert.True(viewer.WaitForPort());
+                Assert.True(WaitForPlaylist(strPlaylist, true), "the program's start");
+                Assert.True(WaitForPlaylist(strPlaylist, false), "the program's end");
+            }
+        }
+
+        static bool WaitForPlaylist(string strPlaylist, bool bWithItem)
+        {
+            for (int i = 0; i < 100; i++)
+            {
+                if (File.Exists(strPlaylist) && File.ReadAllText(strPlaylist).Contains("song.wmv") == bWithItem)
+                {
+                    return true;
+                }
+                Thread.Sleep(100);
+            }
+            return false;
         }
 
         [Fact]
