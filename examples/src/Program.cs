@@ -122,6 +122,8 @@ namespace Example
             image.Width = 50;
             image.Height = 100;
             image.ItemPathOrURL = string.Format("\\Files\\Layouts\\{0}\\Monitors\\1\\logo.png", iLayoutID);
+            // Creates the layout's monitor folder, which GetActualPath leaves to the platform's separator.
+            ZENMETROPath.GetDefaultHtmlFilePath(iLayoutID.ToString(), "1");
             using (Bitmap bitmap = new Bitmap(64, 64))
             {
                 using (Graphics graphics = Graphics.FromImage(bitmap))
