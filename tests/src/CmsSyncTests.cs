@@ -41,11 +41,20 @@ namespace Tests
                 using (Server server = new Server(settings))
                 {
                     string strPage = Path.Combine(ZENMETROPath.GetPathTillLayoutID("401"), "Monitors", "1", "Default.html");
-                    for (int i = 0; i < 100 && !File.Exists(strPage); i++)
+                    // The page is read once the unzip has written and closed it.
+                    string strText = null;
+                    for (int i = 0; i < 100 && strText == null; i++)
                     {
-                        Thread.Sleep(100);
+                        try
+                        {
+                            strText = File.ReadAllText(strPage);
+                        }
+                        catch (IOException)
+                        {
+                            Thread.Sleep(100);
+                        }
                     }
-                    Assert.Equal("<html><body>From the CMS</body></html>", File.ReadAllText(strPage));
+                    Assert.Equal("<html><body>From the CMS</body></html>", strText);
                     RetrieveLayoutDetailsResp layouts = server.Post<RetrieveLayoutDetailsResp>(new RetrieveLayoutDetailsReq());
                     Assert.Contains(layouts.LayoutID, strPath => strPath.EndsWith("401"));
                 }
