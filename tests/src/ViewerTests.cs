@@ -88,15 +88,11 @@ namespace Tests
             }
 
             /// <summary>
-            /// Ends the viewer this started and any EMHtmlViewer it restarted as, not one that was
-            /// already running.
+            /// Ends every EMHtmlViewer that was not running before this started: its own and any it
+            /// restarted as.
             /// </summary>
             public void Dispose()
             {
-                if (!Process.HasExited)
-                {
-                    Process.Kill();
-                }
                 foreach (Process process in Process.GetProcessesByName("EMHtmlViewer"))
                 {
                     if (!m_Before.Contains(process.Id))
