@@ -179,9 +179,9 @@ namespace CMEMServerLib
                 string strResult = RunQuery("Processor", "ProcessorId");
                 return strResult;
             }
-            catch (Exception err)
+            catch (Exception)
             {
-                return err.Message;
+                return string.Empty;
             }
 
         }
@@ -193,9 +193,9 @@ namespace CMEMServerLib
                 string strResult = RunQuery("PhysicalMedia", "SerialNumber");
                 return strResult;
             }
-            catch (Exception err)
+            catch (Exception)
             {
-                return err.Message;
+                return string.Empty;
             }
 
         }
@@ -205,17 +205,20 @@ namespace CMEMServerLib
         /// </summary>
         private static string RunQuery(string TableName, string MethodName)
         {
-            System.Management.ManagementObjectSearcher myObjectSearcher = new System.Management.ManagementObjectSearcher("Select * from Win32_" + TableName);
-            foreach (System.Management.ManagementObject cntMaterialProperty in myObjectSearcher.Get())
+            using (System.Management.ManagementObjectSearcher myObjectSearcher = new System.Management.ManagementObjectSearcher("Select * from Win32_" + TableName))
+            using (System.Management.ManagementObjectCollection objCollection = myObjectSearcher.Get())
             {
-                try
+                foreach (System.Management.ManagementObject cntMaterialProperty in objCollection)
                 {
-                    String vt = cntMaterialProperty[MethodName].ToString();
-                    return vt;
-                }
-                catch (Exception err)
-                {
-                    return err.Message;
+                    try
+                    {
+                        String vt = cntMaterialProperty[MethodName].ToString();
+                        return vt;
+                    }
+                    catch (Exception)
+                    {
+                        return string.Empty;
+                    }
                 }
             }
             return string.Empty;
@@ -264,13 +267,14 @@ namespace CMEMServerLib
         {
             try
             {
-                int iUpTime = Environment.TickCount;
-                int iSecond = iUpTime / 1000;
-                int iMinute = iSecond / 60;
+                // The 64-bit time since start, in milliseconds: Environment.TickCount wraps after 24.9 days.
+                long iUpTime = System.Diagnostics.Stopwatch.GetTimestamp() / (System.Diagnostics.Stopwatch.Frequency / 1000);
+                long iSecond = iUpTime / 1000;
+                long iMinute = iSecond / 60;
                 iSecond = iSecond % 60;
-                int iHour = iMinute / 60;
+                long iHour = iMinute / 60;
                 iMinute = iMinute % 60;
-                int iDay = iHour / 24;
+                long iDay = iHour / 24;
                 iHour = iHour % 24;
                 string strStartTime = iDay.ToString() + " Day(s) " + iHour.ToString() + " Hour(s) " + iMinute.ToString() + " Minute(s) " + iSecond.ToString() + " Second(s) ";
                 return strStartTime;
@@ -341,11 +345,13 @@ namespace CMEMServerLib
 
                 double dblCapacity = 0;
                 System.Management.ObjectQuery objOq = new System.Management.ObjectQuery("select * from Win32_PhysicalMemory");
-                System.Management.ManagementObjectSearcher objOs = new System.Management.ManagementObjectSearcher(objOq);
-                System.Management.ManagementObjectCollection objOC = objOs.Get();
-                foreach (System.Management.ManagementObject objMO in objOC)
+                using (System.Management.ManagementObjectSearcher objOs = new System.Management.ManagementObjectSearcher(objOq))
+                using (System.Management.ManagementObjectCollection objOC = objOs.Get())
                 {
-                    dblCapacity += System.Convert.ToDouble(objMO.GetPropertyValue("Capacity"));
+                    foreach (System.Management.ManagementObject objMO in objOC)
+                    {
+                        dblCapacity += System.Convert.ToDouble(objMO.GetPropertyValue("Capacity"));
+                    }
                 }
                 dblCapacity = dblCapacity / 1024;
                 dblCapacity = dblCapacity / 1024;

@@ -93,8 +93,8 @@ namespace CMEMServerLib
                     objDownloadResp = IxneVioUtils.DeserializeXml(strFileDownloadResp, typeof(IxneVioFileChunkDownloadResp)) as IxneVioFileChunkDownloadResp;
                     lFileLength = objDownloadResp.FileLength;
 
-                    long lPercentage = ((objDownloadResp.FileLength / objDownloadResp.CurrentBuffLength) / (long)1);
-                    int iDownloadProgress = Convert.ToInt32(lPercentage / (long)100);
+                    long lPercentage = objDownloadResp.FileLength == 0 ? 100 : Math.Min(lTotalBytesReceived, objDownloadResp.FileLength) * 100 / objDownloadResp.FileLength;
+                    int iDownloadProgress = Convert.ToInt32(lPercentage);
                     string strText = "Downloading Layout file.";
                     FileMode openMode;
                     if (objDownloadResp.ChunkNumber == 0)
@@ -115,6 +115,7 @@ namespace CMEMServerLib
                     System.Threading.Thread.Sleep(1 * 60 * 1000 * m_iRetryStance);
                     m_iRetryStance += 2;
                     DownloadFile();
+                    return;
                 }
                 if (on_ErrorOccured == null)
                 {
@@ -127,14 +128,16 @@ namespace CMEMServerLib
         {
             try
             {
-                System.IO.FileStream objFs = System.IO.File.Open(strFileName, openMode);
-                if (objFs != null)
+                using (System.IO.FileStream objFs = System.IO.File.Open(strFileName, openMode))
                 {
-                    objFs.Write(buffer, 0, iCurrentBuffLength);
-                    objFs.Close();
-                    return true;
+                    if (objFs != null)
+                    {
+                        objFs.Write(buffer, 0, iCurrentBuffLength);
+                        objFs.Close();
+                        return true;
+                    }
+                    return false;
                 }
-                return false;
             }
             catch (Exception Ex)
             {

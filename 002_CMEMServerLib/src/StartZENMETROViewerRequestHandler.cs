@@ -97,6 +97,7 @@ namespace CMEMServerLib
                     objStartViewerResp = new StartViewerResp();
                     objStartViewerResp.Status = false;
                     objStartViewerResp.Message = "EMHTMLViewer is not running, please restart the machine also check whether the user has administrative privilage";
+                    return objStartViewerResp;
                 }
 
                 switch (refreshMode)
@@ -127,6 +128,12 @@ namespace CMEMServerLib
  
                         objStartViewerResp = DeSerializeEMXMLString(strViewerresult, typeof(StartViewerResp))
                              as StartViewerResp;
+                        if (objStartViewerResp == null)
+                        {
+                            objStartViewerResp = new StartViewerResp();
+                            objStartViewerResp.Status = false;
+                            objStartViewerResp.Message = strViewerresult;
+                        }
                         break;
                 }
             }

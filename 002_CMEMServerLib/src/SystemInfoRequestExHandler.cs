@@ -22,6 +22,7 @@ namespace CMEMServerLib
         public override string HandleXMLData(string strType, string strXML)
         {
             // we dont have to parse the xml as the GetSystemInfo has no content
+            m_strType = strType;
             return GenerateResp();
         }
 

@@ -127,7 +127,7 @@ namespace WebBrowserUtility
                 }
                 else
                 {
-                    webBrowserViewer.Navigate(string.Format("file:///{0}/", strUrl));
+                    webBrowserViewer.Navigate(string.Format("file:///{0}", strUrl));
                 }
             }
             catch (Exception ex)
@@ -217,8 +217,8 @@ namespace WebBrowserUtility
                 }
                 if (webBrowserViewer.DocumentStream != null)
                 {
-                    webBrowserViewer.DocumentStream.Close();
-                    webBrowserViewer.DocumentStream.Dispose();
+                    // DocumentStream hands out a copy, so the page is cleared by replacing it.
+                    webBrowserViewer.DocumentText = string.Empty;
                 }
             }
             catch (Exception ex)

@@ -113,15 +113,24 @@ namespace Tests
     }
 
     /// <summary>
-    /// Answers every viewer request with the given object and keeps the root names it got.
+    /// Answers every viewer request with the given object and keeps the root names it got. A
+    /// process named EMHtmlViewer (a copy of sleep) runs meanwhile, as the server looks for one.
     /// </summary>
     internal sealed class FakeViewer : IDisposable
     {
         public readonly List<string> Requests = new List<string>();
         readonly DNBTCPClientListener m_Listener;
+        readonly System.Diagnostics.Process m_Process;
 
         public FakeViewer(int iPort, object reply)
         {
+            string strProcess = Path.GetFullPath(Path.Combine("fakeviewer", "EMHtmlViewer"));
+            if (!File.Exists(strProcess))
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(strProcess));
+                File.Copy("/bin/sleep", strProcess);
+            }
+            m_Process = System.Diagnostics.Process.Start(strProcess, "600");
             m_Listener = new DNBTCPClientListener(iPort);
             m_Listener.On_Request_Received += strXml =>
             {
@@ -136,6 +145,8 @@ namespace Tests
         public void Dispose()
         {
             m_Listener.StopListening();
+            m_Process.Kill();
+            m_Process.WaitForExit();
         }
     }
 }
