@@ -92,6 +92,9 @@ namespace EventManagementUtil
             //Do all file transfer
             //Send the file
 
+            // Every failure raises Transfer_Completed with its error, so success is raised only
+            // when nothing failed.
+            bool bAllUploaded = true;
             foreach (DestinationInfo destInfo in m_ftpServers)
             {
                 //Create the client with the destination's credentials.
@@ -111,52 +114,63 @@ namespace EventManagementUtil
                 m_ftpClient.On_File_Transfer += new FtpClient.OnFileTransfer(m_ftpClient_On_File_Transfer);
                 if (this.Login() == true)
                 {
-                    m_ftpClient.SetDefaultDirectory();
-                    for (int j = 0; j < m_selectedLayouts.Count; j++)
+                    try
                     {
-                        // layout_monitor_id.htm
-                        ZENMETROLayoutSettings layout = m_selectedLayouts[j];
-                        string strFileName = ZENMETROPath.GetDefaultHtmlFilePath(layout.LayoutID.ToString(), layout.MonitorInfo.MonitorID);
-
-                        //Create the Redirection page and upload it
-                        string strRedirectTo = "Files" + strFileName.Split(new string[] { "Files" }, StringSplitOptions.None)[1];
-                        CreateRedirectionHtmlPage(strFileName, strRedirectTo);
-                        // This removes any existing remote copy before uploading.
-                        m_ftpClient.DeleteFile(Path.GetFileName(strFileName));
-
-                        // The redirect page goes to the default directory and must be sent before
-                        // this same local file is overwritten with the generated page below.
-                        m_ftpClient.Upload(strFileName, false);
-
-                        //2. Upload the file if it is exists
-                        ZENMETROItemBlockDataCollection collBlocckData = layout.Tag as ZENMETROItemBlockDataCollection;
-                        // Tag must hold a ZENMETROItemBlockDataCollection. Each block's item path is
-                        // resolved locally and uploaded with its folder structure.
-                        for (int k = 0; k < collBlocckData.Count; k++)
+                        m_ftpClient.SetDefaultDirectory();
+                        for (int j = 0; j < m_selectedLayouts.Count; j++)
                         {
-                            ZENMETROCellItemBlockData blockData = collBlocckData[k];
-                            string strFileOrFolderPath = ZENMETROPath.GetActualPath(blockData.CellItemInfo.ItemPathOrURL);
-                            this.UpLoadFile(strFileOrFolderPath);
+                            // layout_monitor_id.htm
+                            ZENMETROLayoutSettings layout = m_selectedLayouts[j];
+                            string strFileName = ZENMETROPath.GetDefaultHtmlFilePath(layout.LayoutID.ToString(), layout.MonitorInfo.MonitorID);
+
+                            //Create the Redirection page and upload it
+                            string strRedirectTo = "Files" + strFileName.Split(new string[] { "Files" }, StringSplitOptions.None)[1];
+                            CreateRedirectionHtmlPage(strFileName, strRedirectTo);
+                            // This removes any existing remote copy before uploading.
+                            m_ftpClient.DeleteFile(Path.GetFileName(strFileName));
+
+                            // The redirect page goes to the default directory and must be sent before
+                            // this same local file is overwritten with the generated page below.
+                            m_ftpClient.Upload(strFileName, false);
+
+                            //2. Upload the file if it is exists
+                            ZENMETROItemBlockDataCollection collBlocckData = layout.Tag as ZENMETROItemBlockDataCollection;
+                            // Tag must hold a ZENMETROItemBlockDataCollection. Each block's item path is
+                            // resolved locally and uploaded with its folder structure.
+                            for (int k = 0; k < collBlocckData.Count; k++)
+                            {
+                                ZENMETROCellItemBlockData blockData = collBlocckData[k];
+                                string strFileOrFolderPath = ZENMETROPath.GetActualPath(blockData.CellItemInfo.ItemPathOrURL);
+                                bAllUploaded &= this.UpLoadFile(strFileOrFolderPath);
+                            }
+
+                            //Update the original html with location
+                            string strText = layout.GenerateHTMLContent();
+                            // This overwrites the redirect page written above, so the layout page is
+                            // then uploaded under its own folder path.
+                            File.WriteAllText(strFileName, strText);
+
+                            //then do the main html upload
+                            bAllUploaded &= this.UpLoadFile(strFileName);
+
+                            if (this.On_Single_Layout_Sent != null)
+                                this.On_Single_Layout_Sent(this, new ZENMETROLayoutTransferEventArgs(layout, destInfo));
+
+                            // Progress is per destination and restarts at each server. Convert.ToInt32
+                            // rounds, so three layouts give 33, 67 and 100.
+                            double dProgress = Convert.ToInt32(((j + 1) / Convert.ToDouble(m_selectedLayouts.Count)) * 100);
+                            string strCurrProcess = string.Format("Sending layout to {0}...", m_ftpClient.CurrentDestination.ToString());
+                            if (this.On_Transfer_Progress != null)
+                                this.On_Transfer_Progress(this, new EMFTPTransferEventArgs((int)dProgress, strCurrProcess, EMFtpTransferType.UPLOAD, EMFtpProgressType.TOTAL_PROGRESS, true, m_ftpClient.CurrentDestination));
                         }
-
-                        //Update the original html with location
-                        string strText = layout.GenerateHTMLContent();
-                        // This overwrites the redirect page written above, so the layout page is
-                        // then uploaded under its own folder path.
-                        File.WriteAllText(strFileName, strText);
-
-                        //then do the main html upload
-                        this.UpLoadFile(strFileName);
-
-                        if (this.On_Single_Layout_Sent != null)
-                            this.On_Single_Layout_Sent(this, new ZENMETROLayoutTransferEventArgs(layout, destInfo));
-
-                        // Progress is per destination and restarts at each server. Convert.ToInt32
-                        // rounds, so three layouts give 33, 67 and 100.
-                        double dProgress = Convert.ToInt32(((j + 1) / Convert.ToDouble(m_selectedLayouts.Count)) * 100);
-                        string strCurrProcess = string.Format("Sending layout to {0}...", m_ftpClient.CurrentDestination.ToString());
-                        if (this.On_Transfer_Progress != null)
-                            this.On_Transfer_Progress(this, new EMFTPTransferEventArgs((int)dProgress, strCurrProcess, EMFtpTransferType.UPLOAD, EMFtpProgressType.TOTAL_PROGRESS, true, m_ftpClient.CurrentDestination));
+                    }
+                    catch (Exception exp)
+                    {
+                        // A failure outside UpLoadFile, such as the redirect page's upload, ends
+                        // this server's upload with the error.
+                        bAllUploaded = false;
+                        if (this.Transfer_Completed != null)
+                            this.Transfer_Completed(this, new EMFTPTransferCompletedEventArgs(EMFtpTransferType.UPLOAD, exp));
                     }
 
                     m_ftpClient.On_File_Transfer -= new FtpClient.OnFileTransfer(m_ftpClient_On_File_Transfer);
@@ -172,12 +186,13 @@ namespace EventManagementUtil
                     return;
                 }
             }
-            if (this.Transfer_Completed != null)
+            if (this.Transfer_Completed != null && bAllUploaded)
                 this.Transfer_Completed(this, new EMFTPTransferCompletedEventArgs(EMFtpTransferType.UPLOAD));
         }
         bool UpLoadFile(string strFileName)
         {
             string strStatus = string.Empty;
+            int iDirsEntered = 0;
             try
             {
                 //Create a folder
@@ -198,6 +213,7 @@ namespace EventManagementUtil
                     string strPathSegment = strDirStructure[iDirIndex];
                     m_ftpClient.MakeDir(strPathSegment);
                     m_ftpClient.ChangeDir(strPathSegment);
+                    iDirsEntered++;
                     // This uses the index before the folder is entered, so three segments report
                     // 0, 33 and 67, never 100.
                     double dProgress = Convert.ToInt32(((iDirIndex) / Convert.ToDouble(strDirStructure.Length)) * 100);
@@ -215,6 +231,7 @@ namespace EventManagementUtil
                     // This leaves one level per segment entered above, returning to the folder the
                     // upload started from.
                     m_ftpClient.ChangeDirectoryInBackWardDirection();
+                    iDirsEntered--;
                 }
 
                 return true;
@@ -222,10 +239,22 @@ namespace EventManagementUtil
             catch (Exception exp)
             {
                 // Errors are raised through Transfer_Completed with the exception instead of being
-                // thrown. UploadThreadProc ignores the result and continues with the next file.
+                // thrown. UploadThreadProc notes the result and continues with the next file, from
+                // the base folder again.
                 Exception upLoadfileException = new Exception("An error occured while creating ftpfolder.Details " + exp.Message, exp);
                 if (this.Transfer_Completed != null)
                     this.Transfer_Completed(this, new EMFTPTransferCompletedEventArgs(EMFtpTransferType.UPLOAD, upLoadfileException));
+                try
+                {
+                    for (; iDirsEntered > 0; iDirsEntered--)
+                    {
+                        m_ftpClient.ChangeDirectoryInBackWardDirection();
+                    }
+                }
+                catch (Exception)
+                {
+                    // The connection itself failed; the next file reports that again.
+                }
             }
             return false;
         }

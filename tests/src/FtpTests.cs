@@ -23,11 +23,11 @@ namespace Tests
             public readonly int Port = Server.FreePort();
             readonly Process m_Process;
 
-            public FtpServer()
+            public FtpServer(bool bWritable = true)
             {
                 Directory.CreateDirectory(Folder);
                 ProcessStartInfo startInfo = new ProcessStartInfo("/usr/bin/python3",
-                    string.Format("-m pyftpdlib -i 127.0.0.1 -p {0} -w -d {1} -u board -P secret", Port, Folder));
+                    string.Format("-m pyftpdlib -i 127.0.0.1 -p {0} {2} -d {1} -u board -P secret", Port, Folder, bWritable ? "-w" : string.Empty));
                 startInfo.UseShellExecute = false;
                 startInfo.RedirectStandardError = true;
                 m_Process = Process.Start(startInfo);
@@ -109,12 +109,39 @@ namespace Tests
         }
 
         [Fact]
-        public void AWrongPasswordIsReported()
+        public void AWrongPasswordOrARefusedUploadIsReported()
         {
             using (FtpServer server = new FtpServer())
             {
                 List<EMFTPTransferCompletedEventArgs> completed = Upload(server.Destination("wrong"), new List<ZENMETROLayoutSettings> { LayoutWithImage(203) }, new List<string>());
                 Assert.NotNull(Assert.Single(completed).ErrorDetails);
+            }
+            // A server that refuses to store the redirect page.
+            using (FtpServer server = new FtpServer(false))
+            {
+                List<EMFTPTransferCompletedEventArgs> completed = Upload(server.Destination("secret"), new List<ZENMETROLayoutSettings> { LayoutWithImage(205) }, new List<string>());
+                Assert.NotNull(Assert.Single(completed).ErrorDetails);
+            }
+        }
+
+        [Fact]
+        public void AMissingMediaFileIsReportedOnceAndThePageStillLandsInItsFolder()
+        {
+            using (FtpServer server = new FtpServer())
+            {
+                ZENMETROLayoutSettings layout = LayoutWithImage(204);
+                File.Delete(ZENMETROPath.GetActualPath(((ZENMETROImageCell)layout.ZENMETROCellArray[1]).ItemPathOrURL));
+                List<string> events = new List<string>();
+                List<EMFTPTransferCompletedEventArgs> completed = Upload(server.Destination("secret"), new List<ZENMETROLayoutSettings> { layout }, events);
+                for (int i = 0; i < 100 && !events.Contains("sent 204"); i++)
+                {
+                    Thread.Sleep(50);
+                }
+                // Time for a completion that should not come.
+                Thread.Sleep(500);
+
+                Assert.NotNull(Assert.Single(completed).ErrorDetails);
+                Assert.Contains("Welcome 204", File.ReadAllText(Path.Combine(server.Folder, "Files", "Layouts", "204", "Monitors", "1", "Default.html")));
             }
         }
     }
