@@ -132,9 +132,13 @@ namespace EventManagementUtil
                 ObjResponseData = objEMXMLSerializer.DeSerializeEMXMLString(strData, ObjResponseData.GetType())as XMLLib.Response.RetrieveLayoutDetailsResp;
 
 
-                // Completion is reported as successful before progress, and the progress event
-                // carries no data block.
-                On_Retrieval_Complettion(this, true);
+                // Completion reports the reply's status before progress, and the progress event
+                // carries no data block. A failed reply, or one that is not a layout list, raises
+                // the error first, as a failed send does.
+                bool bSucceeded = ObjResponseData != null && ObjResponseData.Status;
+                if (!bSucceeded)
+                    On_Error_Occured(this, new Exception(ObjResponseData == null ? strData : ObjResponseData.RespMessage));
+                On_Retrieval_Complettion(this, bSucceeded);
                 On_Retrieval_Progress(this, new LayoutRetrievalEventArgs(null));
                 base.OnReceiveData(strData);
             }

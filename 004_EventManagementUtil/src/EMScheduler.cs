@@ -9,10 +9,9 @@ namespace EventManagementUtil
     public class EMScheduler
     {
         /// <summary>
-        /// The timer is static, so every EMScheduler instance replaces the one timer that the
-        /// others also start and stop.
+        /// Each EMScheduler has its own timer.
         /// </summary>
-        static System.Timers.Timer m_Timer;
+        System.Timers.Timer m_Timer;
         ZENMETROLayoutSettings m_Layout;
 
         EMSchedulerTriggerInfoCollection m_Triggers;
@@ -42,12 +41,12 @@ namespace EventManagementUtil
         }
 
         /// <summary>
-        /// This constructor leaves m_Triggers unset until Layout is assigned, so StartScheduling
-        /// before that reads Count on null and throws.
+        /// Starts with the empty layout's (empty) trigger list until Layout is assigned.
         /// </summary>
         public EMScheduler()
         {
             m_Layout = new ZENMETROLayoutSettings();            
+            m_Triggers = this.CollectTriggersFromLayout();
             m_Timer = new System.Timers.Timer();
             m_Timer.Interval = 100; //Monitor for every 100 miliseconds
         }
@@ -243,18 +242,15 @@ namespace EventManagementUtil
         }
 
         /// <summary>
-        /// The handler is detached only while the timer is enabled. A Stop that lands between a
-        /// tick's internal Stop and Start leaves the handler attached.
+        /// The handler is detached even when a tick has paused the timer, so a tick that restarts
+        /// it afterwards schedules nothing more.
         /// </summary>
         public void Stop()
         {
             try
             {
-                if (m_Timer.Enabled)
-                {
-                    m_Timer.Elapsed -= new System.Timers.ElapsedEventHandler(m_Timer_Elapsed);
-                    m_Timer.Stop();
-                }                
+                m_Timer.Elapsed -= new System.Timers.ElapsedEventHandler(m_Timer_Elapsed);
+                m_Timer.Stop();
             }
             catch (Exception ex)
             {
@@ -281,7 +277,7 @@ namespace EventManagementUtil
                 DateTime dtCurrentDateTime = DateTime.Now;
 
                 // Pausing the timer stops ticks from overlapping while the triggers are scanned.
-                // If anything throws, the timer is never restarted and scheduling stops for good.
+                // It is restarted even when a handler throws.
                 m_Timer.Stop();//Stop monitoring
 
                 foreach (EMSchedulerTriggerInfo triggerInfo in m_Triggers)
@@ -314,9 +310,9 @@ namespace EventManagementUtil
                     {
                         #region Condition1                        
 
-                        // With date only, start fires on any tick during the start day. End must
-                        // also match the time of day carried in EndDate itself, down to the
-                        // second.
+                        // With date only, start fires on any tick during the start day. End fires
+                        // on the end day once the time of day carried in EndDate itself is
+                        // reached.
                         if (DateTime.Compare(triggerInfo.StartDate.Date, dtCurrentDateTime.Date) == 0 && !triggerInfo.IsStartTriggerHappened())
                         {
                             triggerInfo.SetStartTriggerAsHappened();
@@ -324,7 +320,7 @@ namespace EventManagementUtil
                         }
                         #endregion
                         #region Condition2
-                        else if (DateTime.Compare(triggerInfo.EndDate.Date, dtCurrentDateTime.Date) == 0 && Convert.ToInt32(triggerInfo.EndDate.TimeOfDay.TotalSeconds) == Convert.ToInt32(dtCurrentDateTime.TimeOfDay.TotalSeconds)&& !triggerInfo.IsEndTriggerHappened())
+                        else if (DateTime.Compare(triggerInfo.EndDate.Date, dtCurrentDateTime.Date) == 0 && Convert.ToInt32(triggerInfo.EndDate.TimeOfDay.TotalSeconds) <= Convert.ToInt32(dtCurrentDateTime.TimeOfDay.TotalSeconds)&& !triggerInfo.IsEndTriggerHappened())
                         {
                             triggerInfo.SetEndTriggerAsHappned();
                             RaiseScheduledDateTimeHappened(new EMSchedulerEventArgs(EM_TRIGGER_TYPE.END, triggerInfo));
@@ -353,13 +349,16 @@ namespace EventManagementUtil
                     }
                 }
 
-                // Restarting only after the scan means the real period is 100 ms plus however long
-                // the scan and handlers take.
-                m_Timer.Start();
             }
             catch (Exception ex)
             {
                 throw new Exception("An error occured while handling m_Timer_Elapsed event.Details " + ex.Message, ex);
+            }
+            finally
+            {
+                // Restarting only after the scan means the real period is 100 ms plus however long
+                // the scan and handlers take.
+                m_Timer.Start();
             }
         }
 

@@ -156,22 +156,35 @@ namespace Tests
             }
         }
 
+        static bool? RetrieveLayouts(DestinationInfo destination)
+        {
+            bool? bCompleted = null;
+            EMLayoutRetrievingClient client = new EMLayoutRetrievingClient(destination, new RetrieveLayoutDetailsReq());
+            client.On_Error_Occured += (sender, e) => { };
+            client.On_Retrieval_Progress += (sender, e) => { };
+            client.On_Retrieval_Complettion += (sender, b) => bCompleted = b;
+            client.RetrieveLayoutAsynchronously();
+            for (int i = 0; i < 100 && bCompleted == null; i++)
+            {
+                Thread.Sleep(50);
+            }
+            return bCompleted;
+        }
+
         [Fact]
         public void TheLayoutListIsReadAndCompletes()
         {
             using (Server server = new Server())
             {
-                bool? bCompleted = null;
-                EMLayoutRetrievingClient client = new EMLayoutRetrievingClient(server.Destination(), new RetrieveLayoutDetailsReq());
-                client.On_Error_Occured += (sender, e) => { };
-                client.On_Retrieval_Progress += (sender, e) => { };
-                client.On_Retrieval_Complettion += (sender, b) => bCompleted = b;
-                client.RetrieveLayoutAsynchronously();
-                for (int i = 0; i < 100 && bCompleted == null; i++)
-                {
-                    Thread.Sleep(50);
-                }
-                Assert.True(bCompleted);
+                Assert.True(RetrieveLayouts(server.Destination()));
+            }
+            EMServerSettings settings = new EMServerSettings();
+            settings.SecurityUserName = "admin";
+            settings.SecurityPassword = "secret";
+            using (Server server = new Server(settings))
+            {
+                // The server's refusal is a failed completion.
+                Assert.False(RetrieveLayouts(server.Destination("admin", "wrong")));
             }
         }
 

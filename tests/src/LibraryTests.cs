@@ -82,7 +82,16 @@ namespace Tests
             List<string> events = new List<string>();
             EMScheduler scheduler = new EMScheduler(layout);
             scheduler.On_Initialization += info => events.Add("init");
-            scheduler.Scheduled_DateTime_Happened += (sender, e) => { lock (events) events.Add(e.TriggerType + " " + e.TriggerInfo.ScheduleData.PlaylistFileName); };
+            // The event's own start, due at once, finds a handler that fails; the program's start
+            // still follows.
+            scheduler.Scheduled_DateTime_Happened += (sender, e) =>
+            {
+                lock (events) events.Add(e.TriggerType + " " + e.TriggerInfo.ScheduleData.PlaylistFileName);
+                if (e.TriggerInfo.ScheduleData.PlaylistFileName.EndsWith("EventPlaylist7.asx") && e.TriggerType == EM_TRIGGER_TYPE.START)
+                {
+                    throw new InvalidOperationException("handler failed");
+                }
+            };
             scheduler.StartScheduling();
             for (int i = 0; i < 50 && !events.Any(e => e.StartsWith("START") && e.EndsWith("ProgramPlaylist9.asx")); i++)
             {
@@ -90,7 +99,21 @@ namespace Tests
             }
             scheduler.Stop();
             Assert.Equal("init", events[0]);
+            Assert.Contains(events, e => e.StartsWith("START") && e.EndsWith("EventPlaylist7.asx"));
             Assert.Contains(events, e => e.StartsWith("START") && e.EndsWith("ProgramPlaylist9.asx"));
+        }
+
+        [Fact]
+        public void ASchedulerStoppedWhileAnotherIsMadeTriggersNothingMore()
+        {
+            List<string> events = new List<string>();
+            EMScheduler first = new EMScheduler(LayoutWithEvent(17, DateTime.Now.AddSeconds(2)));
+            first.Scheduled_DateTime_Happened += (sender, e) => { lock (events) events.Add(e.TriggerType.ToString()); };
+            first.StartScheduling();
+            EMScheduler second = new EMScheduler(LayoutWithEvent(18, DateTime.Now.AddSeconds(2)));
+            first.Stop();
+            Thread.Sleep(3000);
+            Assert.Empty(events);
         }
 
         [Fact]
