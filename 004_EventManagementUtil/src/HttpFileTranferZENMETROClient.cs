@@ -273,9 +273,11 @@ namespace EventManagementUtil
                             // The layout request goes after its media, so the files it refers to
                             // have already been uploaded.
                             TransferLayout(Layout, dest, m_bSetThisLayoutAsDefaultLayout,m_RestartViewerAfterThisRequest);
-                            if (m_OnSingleLayoutSend != null)
+                            // Read once, so a handler removed meanwhile is not called as null.
+                            delegateOnSingleLayoutSend onSingleLayoutSend = m_OnSingleLayoutSend;
+                            if (onSingleLayoutSend != null)
                             {
-                                m_OnSingleLayoutSend(this, new ZENMETROLayoutTransferEventArgs(Layout, dest));
+                                onSingleLayoutSend(this, new ZENMETROLayoutTransferEventArgs(Layout, dest));
                             }
                             iProgress = (((Convert.ToDouble(index + 1) / Convert.ToDouble(m_Layouts.Count)) * 100));
                             ReportProgress(0, new HttpDataTransferEventArgs(dest, strLayoutName, (int)iProgress));
@@ -339,9 +341,11 @@ namespace EventManagementUtil
                                 TransferBlockData(blockData, dest);
                             }
 
-                            if (m_OnSingleLayoutSend != null)
+                            // Read once, so a handler removed meanwhile is not called as null.
+                            delegateOnSingleLayoutSend onSingleLayoutSend = m_OnSingleLayoutSend;
+                            if (onSingleLayoutSend != null)
                             {
-                                m_OnSingleLayoutSend(this, new ZENMETROLayoutTransferEventArgs(Layout, dest));
+                                onSingleLayoutSend(this, new ZENMETROLayoutTransferEventArgs(Layout, dest));
                             }
                             // Only the last layout of the group carries the SetMultipleLayoutReq,
                             // so the group is set after all its layouts are on the server. If the
@@ -386,9 +390,10 @@ namespace EventManagementUtil
                         // the next destination.
                         break;
                     }
-                    if (m_OnLayoutGroupSent != null)
+                    OnLayoutGroupSent onLayoutGroupSent = m_OnLayoutGroupSent;
+                    if (onLayoutGroupSent != null)
                     {
-                        m_OnLayoutGroupSent(this, new ZENMETROMultipleLayoutTransferEventArgs(LayoutGroup, dest));
+                        onLayoutGroupSent(this, new ZENMETROMultipleLayoutTransferEventArgs(LayoutGroup, dest));
                     }
                 }
 
@@ -617,7 +622,7 @@ namespace EventManagementUtil
         /// <param name="Destination"></param>
         private void TransferBlockData(ZENMETROCellItemBlockData blockData, DestinationInfo Destination)
         {
-
+            System.IO.Stream fileStream = null;
 
             try
             {
@@ -626,7 +631,7 @@ namespace EventManagementUtil
                 int blockSize = 512 * 1024;
                 bool endOfFile = false, hasBlocks = true;
 
-                System.IO.Stream fileStream = blockData.GetZENMETROItemStream();
+                fileStream = blockData.GetZENMETROItemStream();
 
 
                 if (fileStream == null)
@@ -663,12 +668,15 @@ namespace EventManagementUtil
                     string strFileName = System.IO.Path.GetFileName(blockData.CellItemInfo.ItemPathOrURL);
 
 
+                    endOfFile = totalBytes >= filesize;
                     SendItemBlockDataReq blockReq = CreateSendItemBlockRequest(blockCount, rawData, endOfFile, hasBlocks, Destination, blockData);
                     string strXmlBufferData = Serializer.SerializeEMXMLObject(blockReq);
 
-                    // The returned status is ignored. A block the server rejects still counts as
-                    // sent, and only connection or receive exceptions stop the upload.
+                    // A block the server rejects, or answers unreadably, stops the upload like a
+                    // connection or receive exception.
                     bool bSendingStatus = SendBufferData(objHttpClient, strXmlBufferData, m_iRetryCount, Destination.ServerIPAddress, Destination.ServerPort);
+                    if (!bSendingStatus)
+                        throw new Exception("the server did not accept block " + blockCount);
                     ReportProgress(progressValue, new HttpDataTransferEventArgs(Destination, filesize, totalBytes, "file " + strFileName + "(" + totalBytes + "/" + filesize + ")", true, HttpDataTransferProgressType.PARTIAL_PROGRESS));
 
                     // Sizes the next buffer to the rest of the file. For a 1,000,000-byte file the
@@ -689,6 +697,11 @@ namespace EventManagementUtil
                 string strFileName = System.IO.Path.GetFileName(blockData.CellItemInfo.ItemPathOrURL);
                 string format = "error occured while transafering block data of file " + strFileName + ".Details " + ex.Message;
                 throw new Exception(format, ex);
+            }
+            finally
+            {
+                if (fileStream != null)
+                    fileStream.Close();
             }
         }
 
@@ -845,7 +858,7 @@ namespace EventManagementUtil
         /// <param name="Destination"></param>
         private void SendCellData(ZENMETROCellItemBlockData blockData, DestinationInfo Destination)
         {
-
+            Stream fileStream = null;
             try
             {
                 EventManagementXMLSerializer Serializer = new EventManagementXMLSerializer();
@@ -853,7 +866,7 @@ namespace EventManagementUtil
                 int blockSize = 512 * 1024;
                 bool endOfFile = false, hasBlocks = true;
 
-                Stream fileStream = new FileStream(blockData.CellItemInfo.GetTag().ToString(), FileMode.Open);
+                fileStream = new FileStream(blockData.CellItemInfo.GetTag().ToString(), FileMode.Open, FileAccess.Read);
 
                 // new FileStream never returns null, so a missing file throws from the constructor
                 // instead.
@@ -884,10 +897,13 @@ namespace EventManagementUtil
 
                     string filePathName = blockData.CellItemInfo.ItemPathOrURL;
 
+                    endOfFile = totalBytes >= filesize;
                     SendItemBlockDataReq blockReq = CreateSendItemBlockRequest(blockCount, rawData, endOfFile, hasBlocks, Destination, blockData);
                     string strXmlBufferData = Serializer.SerializeEMXMLObject(blockReq);
 
                     bool bSendingStatus = SendBufferData(objHttpClient, strXmlBufferData, m_iRetryCount, Destination.ServerIPAddress, Destination.ServerPort);
+                    if (!bSendingStatus)
+                        throw new Exception("the server did not accept block " + blockCount);
 
                     long remaining = filesize - fileStream.Position;
                     if (remaining < (long)blockSize)
@@ -904,6 +920,11 @@ namespace EventManagementUtil
                 string filePathName = blockData.CellItemInfo.ItemPathOrURL;
                 string format = "error occured while transafering block data of file " + filePathName + ".Details " + ex.Message;
                 throw new Exception(format, ex);
+            }
+            finally
+            {
+                if (fileStream != null)
+                    fileStream.Close();
             }
         }
 
@@ -939,19 +960,28 @@ namespace EventManagementUtil
                         SendCellData(blockData, dest);
                     }
 
-                    SetMultipleLayoutReq req = new SetMultipleLayoutReq(layoutGroup);
-                    DestinationInfo tempDest = dest;
-                    if (tempDest.RequiredAuth)
+                    // As in TransferLayoutGroup, only the last layout carries the group, once all
+                    // its layouts are on the server.
+                    if (index == layoutGroup.LayoutViewSettingsCollection.Count - 1)
                     {
-                        req.AuthenticationInfo = new AuthenticationReq(tempDest.UserName, tempDest.Password);
+                        SetMultipleLayoutReq req = new SetMultipleLayoutReq(layoutGroup);
+                        DestinationInfo tempDest = dest;
+                        if (tempDest.RequiredAuth)
+                        {
+                            req.AuthenticationInfo = new AuthenticationReq(tempDest.UserName, tempDest.Password);
+                        }
+                        else
+                        {
+                            req.AuthenticationInfo = new AuthenticationReq();
+                        }
+                        req.Destination = tempDest;
+                        req.MonitorInfo = tempDest.MonitorInfo;
+                        TransferMultipleLayout(Layout, dest, bSetThisLayoutAsDefaultLayout, bRestartViewerAfterThisReq, req);
                     }
                     else
                     {
-                        req.AuthenticationInfo = new AuthenticationReq();
+                        TransferLayout(Layout, dest, false, false);
                     }
-                    req.Destination = tempDest;
-                    req.MonitorInfo = tempDest.MonitorInfo;
-                    TransferMultipleLayout(Layout, dest, bSetThisLayoutAsDefaultLayout, bRestartViewerAfterThisReq, req);
                 }
             }
             catch (Exception ex)

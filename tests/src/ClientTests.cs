@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
+using System.Net;
 using System.Threading;
 using EventManagementUtil;
 using EventManagementUtil.EMXMLSerializer;
@@ -103,7 +105,83 @@ namespace Tests
                 EMServerSettings saved = EMServerSettings.LoadServerSettings();
                 Assert.Equal("SetMultipleLayoutReq", saved.LastRequestName);
                 Assert.Equal("Hall", saved.MultipleLayoutShowSettings.LayoutGroup.Name);
+
+                // Sent on its own, the group goes with its last layout only: one viewer refresh.
+                StartViewerResp started = new StartViewerResp();
+                started.Status = true;
+                using (FakeViewer viewer = new FakeViewer(server.Settings.StartViewerPort, started))
+                {
+                    new HttpFileTranferZENMETROClient().SendLayoutGroup(group, server.Destination(), true, true);
+                    Assert.Equal(new[] { "StartViewerReq" }, viewer.Requests);
+                }
             }
+        }
+
+        /// <summary>
+        /// A display that takes every layout, answers media blocks with the given status and keeps
+        /// the blocks it got.
+        /// </summary>
+        static List<ZENMETROCellItemBlockData> SendToFakeDisplay(ZENMETROLayoutSettings layout, bool bAcceptBlocks, out bool bSucceeded)
+        {
+            int iPort = Server.FreePort();
+            HttpListener listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + iPort + "/");
+            listener.Start();
+            List<ZENMETROCellItemBlockData> blocks = new List<ZENMETROCellItemBlockData>();
+            Thread display = new Thread(() =>
+            {
+                EventManagementXMLSerializer serializer = new EventManagementXMLSerializer();
+                while (true)
+                {
+                    HttpListenerContext context;
+                    try { context = listener.GetContext(); } catch (Exception) { return; }
+                    string strXml = new StreamReader(context.Request.InputStream).ReadToEnd();
+                    EMRespBase resp = strXml.Contains("<SendItemBlockDataReq") ? (EMRespBase)new AddEventItemResp() : new SendLayoutResp();
+                    resp.RespData = new EventManagementRespData();
+                    resp.RespData.Status = true;
+                    if (resp is AddEventItemResp)
+                    {
+                        blocks.Add(Server.Deserialize<SendItemBlockDataReq>(strXml).ItemBlockData);
+                        resp.RespData.Status = bAcceptBlocks;
+                    }
+                    byte[] reply = System.Text.Encoding.UTF8.GetBytes(serializer.SerializeEMXMLObject(resp));
+                    context.Response.OutputStream.Write(reply, 0, reply.Length);
+                    context.Response.Close();
+                }
+            });
+            display.IsBackground = true;
+            display.Start();
+            try
+            {
+                HttpFileTranferZENMETROClient client = new HttpFileTranferZENMETROClient();
+                client.Destinations = Destinations(new DestinationInfo(1, "127.0.0.1", iPort, new EMMonitorInfo()));
+                client.Layouts.Add(layout);
+                Run(client, out bSucceeded);
+                return blocks;
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
+        [Fact]
+        public void MediaBlocksMarkTheLastAndARefusedBlockFailsTheTransfer()
+        {
+            ZENMETROLayoutSettings layout = Layout(146);
+            ZENMETROImageCell image = new ZENMETROImageCell();
+            image.ItemPathOrURL = "\\Files\\Layouts\\146\\Monitors\\0\\poster.jpg";
+            File.WriteAllBytes(ZENMETROPath.GetActualPath(image.ItemPathOrURL), new byte[600 * 1024]);
+            ((ZENMETROItemBlockDataCollection)layout.Tag).Add(new ZENMETROCellItemBlockData(image));
+            bool bSucceeded;
+
+            List<ZENMETROCellItemBlockData> blocks = SendToFakeDisplay(layout, true, out bSucceeded);
+            Assert.True(bSucceeded);
+            Assert.Equal(new[] { false, true }, blocks.Select(b => b.EndOfData));
+
+            blocks = SendToFakeDisplay(layout, false, out bSucceeded);
+            Assert.False(bSucceeded);
+            Assert.Single(blocks);
         }
 
         [Fact]
