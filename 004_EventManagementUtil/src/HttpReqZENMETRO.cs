@@ -64,8 +64,8 @@ namespace EventManagementUtil
                     HttpDataTransferEventArgs args = new HttpDataTransferEventArgs(objEventData.Destination, objResp.RespData.StatusMsg);
                     args.Resp = objResp;
                     //if the response contains failure, set the error occured property to true
-                    m_bIsDatatransferFinishedSuccessfully = objResp.RespData.Status;
-                    args.ErrorOccured = !m_bIsDatatransferFinishedSuccessfully;
+                    m_bIsDatatransferFinishedSuccessfully &= objResp.RespData.Status;
+                    args.ErrorOccured = !objResp.RespData.Status;
                     ReportProgress(0, args);
                  
 
@@ -74,8 +74,7 @@ namespace EventManagementUtil
                 catch (Exception ex)
                 {
                     
-                    // A thrown send or receive error marks this server as failed, but a later
-                    // successful reply can set the flag back to true.
+                    // A thrown send or receive error marks this server, and so the run, as failed.
                     m_bIsDatatransferFinishedSuccessfully = false;
                     ErrorManager.Log(LOG_TYPE.ERROR, ex.Message, ERROR_CODE);
 

@@ -42,7 +42,7 @@ namespace Tests
             return destinations;
         }
 
-        static List<HttpDataTransferEventArgs> Run(HttpFileTranferZENMETROClient client, out bool bSucceeded)
+        static List<HttpDataTransferEventArgs> Run(BackgroundWorker client, out bool bSucceeded)
         {
             List<HttpDataTransferEventArgs> progress = new List<HttpDataTransferEventArgs>();
             ManualResetEvent done = new ManualResetEvent(false);
@@ -206,6 +206,15 @@ namespace Tests
                 Assert.Equal(server.Settings.Port.ToString(), info.SystemInfo.sysPort);
                 StartZENMETROViewerResp started = (StartZENMETROViewerResp)client.Send(server.Destination(), new StartZENMETROViewerReq());
                 Assert.False(started.RespData.Status);
+
+                // Queued, the failed start (no viewer runs) fails the run, though a reply follows.
+                List<HttpReqData> requests = new List<HttpReqData>();
+                requests.Add(new HttpReqData(server.Destination(), new StartZENMETROViewerReq()));
+                requests.Add(new HttpReqData(server.Destination(), new getSystemInfoReq()));
+                bool bSucceeded;
+                List<HttpDataTransferEventArgs> progress = Run(new HttpReqZENMETROClient(requests), out bSucceeded);
+                Assert.False(bSucceeded);
+                Assert.Equal(new[] { true, false }, progress.Select(p => p.ErrorOccured));
             }
         }
 

@@ -107,7 +107,9 @@ namespace Tests
             ZENMETROLayoutShowStatsInfoCollection log = new ZENMETROLayoutShowStatsInfoCollection();
             log.Add(new ZENMETROLayoutShowStatsInfo { LayoutID = 61, LayoutName = "Layout61", Time = DateTime.Now });
             log.Add(new ZENMETROLayoutShowStatsInfo { LayoutID = 62, LayoutName = "Layout62", Time = DateTime.Now });
+            log.MaxLogFileSizeInMB = 5;
             log.Save();
+            Assert.Equal(5, ZENMETROLayoutShowStatsInfoCollection.Load().MaxLogFileSizeInMB);
             using (Server server = new Server())
             {
                 RetrieveLayoutShowLogReq request = new RetrieveLayoutShowLogReq();

@@ -64,8 +64,7 @@ namespace EventManagementUtil.XMLLib.Objects
             try
             {
                 fs1 = new FileStream(LOG_FILE_NAME, FileMode.Open);
-                XmlSerializer ser = new XmlSerializer(typeof(ZENMETROLayoutShowStatsInfoCollection));
-                return ser.Deserialize(fs1) as ZENMETROLayoutShowStatsInfoCollection;
+                return ReadCollection(fs1);
             }
             catch (Exception)
             { }
@@ -98,8 +97,7 @@ namespace EventManagementUtil.XMLLib.Objects
                 fi.CopyTo(fileCopy, true);
 
                 fs1 = new FileStream(fileCopy, FileMode.Open);
-                XmlSerializer ser = new XmlSerializer(typeof(ZENMETROLayoutShowStatsInfoCollection));
-                return ser.Deserialize(fs1) as ZENMETROLayoutShowStatsInfoCollection;
+                return ReadCollection(fs1);
             }
             catch (Exception)
             { }
@@ -112,6 +110,23 @@ namespace EventManagementUtil.XMLLib.Objects
             }
 
             return new ZENMETROLayoutShowStatsInfoCollection();
+        }
+
+        /// <summary>
+        /// Reads the items, then the size setting that Save adds to the root; a log without it
+        /// keeps the 2 MB default.
+        /// </summary>
+        private static ZENMETROLayoutShowStatsInfoCollection ReadCollection(Stream stream)
+        {
+            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+            doc.Load(stream);
+            XmlSerializer ser = new XmlSerializer(typeof(ZENMETROLayoutShowStatsInfoCollection));
+            ZENMETROLayoutShowStatsInfoCollection collection = ser.Deserialize(new System.Xml.XmlNodeReader(doc)) as ZENMETROLayoutShowStatsInfoCollection;
+            if (doc.DocumentElement.HasAttribute("MaxLogFileSize"))
+            {
+                collection.MaxLogFileSizeInMB = Convert.ToInt32(doc.DocumentElement.GetAttribute("MaxLogFileSize"));
+            }
+            return collection;
         }
 
         public void Add(ZENMETROLayoutShowStatsInfo item)
@@ -130,7 +145,15 @@ namespace EventManagementUtil.XMLLib.Objects
             {
                 fs1 = new FileStream(LOG_FILE_NAME, FileMode.Create);
                 XmlSerializer ser = new XmlSerializer(typeof(ZENMETROLayoutShowStatsInfoCollection));
-                ser.Serialize(fs1, this);
+                // The serializer writes only a collection's items, so the size setting is added
+                // to the root by hand.
+                System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+                using (System.Xml.XmlWriter writer = doc.CreateNavigator().AppendChild())
+                {
+                    ser.Serialize(writer, this);
+                }
+                doc.DocumentElement.SetAttribute("MaxLogFileSize", m_iMaxLogFileSizeInMB.ToString());
+                doc.Save(fs1);
             }
             catch (Exception)
             { }
