@@ -283,23 +283,26 @@ namespace EventManagementUtil
             if(Scrolable)
             {
                 // Formatting happens in three passes. The first pass fills in the direction,
-                // height and text, and writes "{0}" and "{1}" back in as placeholders. The second
-                // fills the style and turns the speed slot into "{0}" again. The last fills the
-                // speed. Any literal braces in the cell text will break these later Format calls.
+                // height and a marker for the text, and writes "{0}" and "{1}" back in as
+                // placeholders. The second fills the style and turns the speed slot into "{0}"
+                // again. The last fills the speed. The text replaces the marker only then, so
+                // braces in it are never read as format items.
+                string strTextMarker = "\u0001";
+                strCellText = strTextMarker;
                 string strScrollTemplate = "<marquee behavior=\"scroll\" direction=\"{0}\"  scrollamount=\"{1}\" height=\"{2}\" style=\"{3}\" >{4}</marquee>" + Environment.NewLine;
                 switch(ScrollType)
                 {
                     case ZENMETROScrollType.LEFT_2_RIGHT:
-                        strCellText = String.Format(strScrollTemplate, "right", "{0}", m_iHeight, "{1}", m_CellText);
+                        strCellText = String.Format(strScrollTemplate, "right", "{0}", m_iHeight, "{1}", strTextMarker);
                         break;
                     case ZENMETROScrollType.RIGHT_2_LEFT:
-                        strCellText = String.Format(strScrollTemplate, "left", "{0}", m_iHeight, "{1}", m_CellText);
+                        strCellText = String.Format(strScrollTemplate, "left", "{0}", m_iHeight, "{1}", strTextMarker);
                         break;
                     case ZENMETROScrollType.TOP_2_BOTTOM:
-                        strCellText = String.Format(strScrollTemplate, "down", "{0}", m_iHeight, "{1}", m_CellText);
+                        strCellText = String.Format(strScrollTemplate, "down", "{0}", m_iHeight, "{1}", strTextMarker);
                         break;
                     case ZENMETROScrollType.BOTTOM_2_TOP:
-                        strCellText = String.Format(strScrollTemplate, "up", "{0}", m_iHeight, "{1}", m_CellText);
+                        strCellText = String.Format(strScrollTemplate, "up", "{0}", m_iHeight, "{1}", strTextMarker);
                         break;
                 }
 
@@ -316,9 +319,9 @@ namespace EventManagementUtil
                         break;
                 }
 
-                // With a ScrollType of NONE, the text is never wrapped, so this Format runs on the
-                // raw text and will throw on any brace in it.
+                // With a ScrollType of NONE, the text is never wrapped and stands alone.
                 strCellText = string.Format(strCellText, m_iScrollSpeed);
+                strCellText = strCellText.Replace(strTextMarker, m_CellText);
             }
 
             switch(Align)
@@ -336,8 +339,8 @@ namespace EventManagementUtil
 
             //Since we need font nake, size in content, using "FontConverter" here
             System.Drawing.FontConverter fc = new System.Drawing.FontConverter();
-            // An empty FontInfo does not yield a Font, so ft is null and ft.Name below throws.
-            System.Drawing.Font ft = fc.ConvertFromString(m_strFontInfo) as System.Drawing.Font;
+            // An empty FontInfo does not yield a Font, so the default font is used.
+            System.Drawing.Font ft = (fc.ConvertFromString(m_strFontInfo) as System.Drawing.Font) ?? System.Windows.Forms.Control.DefaultFont;
 
             // Fitting happens only for pixel cells, because Width and Height are compared against
             // pixel measurements.
@@ -346,7 +349,9 @@ namespace EventManagementUtil
             strContent = string.Format(strTemplate,
                                         ZENMETROColor.ToHtmlColor(m_CellBkgColor),
                                         ft.Name,
-                                        ft.Size,
+                                        // FontInfo sizes are in points, fitted fonts in pixels; the
+                                        // page takes pixels, 96 to the inch.
+                                        ft.Unit == GraphicsUnit.Point ? ft.Size * 96 / 72 : ft.Size,
                                         ZENMETROColor.ToHtmlColor(m_ZENMETROFontInfo.FontColor),
                                         strAlign,
                                         ColSpan,
@@ -363,8 +368,8 @@ namespace EventManagementUtil
         /// Splits the text at "&lt;br&gt;" into lines. It starts with a pixel height of Height /
         /// line count and steps down by 1 until the longest line fits both the width and the
         /// per-line height. For example, Height 100 with 4 lines starts at 25px. Only the longest
-        /// line by character count is measured, and each try creates a new Font that is never
-        /// disposed.
+        /// line by character count is measured, and each discarded try is disposed. The size stops
+        /// at 1px.
         /// </summary>
         private Font ResizeFontToFitCell(Font currentFont)
         {
@@ -381,23 +386,23 @@ namespace EventManagementUtil
             int iTextWidth = 0;
             int iTextHeight = 0;
 
-            // When Height is smaller than the line count, this is 0. The Font constructor then
-            // throws, since the size must be positive. The same happens if the text can never fit
-            // before the size falls to 0.
+            // When Height is smaller than the line count, this is 0; the Font constructor needs a
+            // positive size, so the tries start at 1 at least and end there.
             int iExpectedCellHeight = m_iHeight / iNoCellStrings;
-            int iFontHeightToTry = iExpectedCellHeight;
+            int iFontHeightToTry = Math.Max(1, iExpectedCellHeight);
             int iExpectedCellWidth = m_iWidth;
             Font fontNew = currentFont;
 
             do
             {
+                if (fontNew != currentFont) fontNew.Dispose();
                 fontNew = new Font(currentFont.FontFamily, iFontHeightToTry, GraphicsUnit.Pixel);
                 Size neededSize = TextRenderer.MeasureText(strLongestCellString, fontNew);
 
                 iTextWidth = neededSize.Width;
                 iTextHeight = neededSize.Height;
                 iFontHeightToTry--;
-            }while ((iTextWidth > iExpectedCellWidth) || (iTextHeight > iExpectedCellHeight));
+            }while (((iTextWidth > iExpectedCellWidth) || (iTextHeight > iExpectedCellHeight)) && iFontHeightToTry > 0);
 
 
             return fontNew;
@@ -462,13 +467,12 @@ namespace EventManagementUtil
 
             string strflashMovieRelativePath = ZENMETROPath.GetRelativePath(this.ItemPathOrURL);
 
-            // Arguments {3} and {4} are both the background colour, so the border colour matches
-            // the background. The border is drawn with a width only.
+            // Argument {3} is the border colour and {4} the background colour.
             string flsahMovieString = String.Format(strTemplate,
                                                   width,
                                                   height,
                                                   CellBorderThickness,
-                                                  ZENMETROColor.ToHtmlColor(CellBkgColor),
+                                                  ZENMETROColor.ToHtmlColor(CellBorderColor),
                                                   ZENMETROColor.ToHtmlColor(CellBkgColor),
                                                   ColSpan,
                                                   strflashMovieRelativePath);

@@ -73,6 +73,29 @@ namespace Tests
         }
 
         [Fact]
+        public void TextCellsRenderWithoutAFontWithBracesAndWhenTooSmallToFit()
+        {
+            // Fresh: no FontInfo yet.
+            ZENMETROCellBase fresh = new ZENMETROCellBase();
+            fresh.CellText = "fresh";
+            Assert.Contains("fresh", fresh.GenerateHTMLContent());
+
+            ZENMETROCellBase scrolling = Server.Layout(19).ZENMETROCellArray[0];
+            scrolling.CellText = "Price {5} today";
+            scrolling.Scrolable = true;
+            scrolling.ScrollType = ZENMETROScrollType.RIGHT_2_LEFT;
+            Assert.Contains("Price {5} today</marquee>", scrolling.GenerateHTMLContent());
+
+            // Three lines in 2 pixels: no size fits, the smallest is used.
+            ZENMETROCellBase fitted = Server.Layout(19).ZENMETROCellArray[0];
+            fitted.CellText = "one<br>two<br>three";
+            fitted.Height = 2;
+            fitted.IsMeasurementInPixel = true;
+            fitted.FitTextToCell = true;
+            Assert.Contains("font-size:1px", fitted.GenerateHTMLContent());
+        }
+
+        [Fact]
         public void SchedulerInitialisesThenTriggersTheStartOfAProgram()
         {
             ZENMETROLayoutSettings layout = LayoutWithEvent(13, DateTime.Now.AddSeconds(2));
