@@ -467,12 +467,13 @@ namespace EventManagementUtil
 
             string strflashMovieRelativePath = ZENMETROPath.GetRelativePath(this.ItemPathOrURL);
 
-            // Argument {3} is the border colour and {4} the background colour.
+            // Arguments {3} and {4} are both the background colour, so the border colour matches
+            // the background. The border is drawn with a width only.
             string flsahMovieString = String.Format(strTemplate,
                                                   width,
                                                   height,
                                                   CellBorderThickness,
-                                                  ZENMETROColor.ToHtmlColor(CellBorderColor),
+                                                  ZENMETROColor.ToHtmlColor(CellBkgColor),
                                                   ZENMETROColor.ToHtmlColor(CellBkgColor),
                                                   ColSpan,
                                                   strflashMovieRelativePath);

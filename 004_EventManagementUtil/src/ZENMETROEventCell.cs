@@ -25,11 +25,13 @@ namespace EventManagementUtil
         int m_iDefaultImageDisplayTime;
 
         /// <summary>
-        /// This constructor leaves the program list, the playlist and the display time unset, so
-        /// CreateItemsAndPlaylist throws on a cell built here until ProgramDetails is assigned.
+        /// An event cell titled with the given name, otherwise as the parameterless constructor
+        /// makes it.
         /// </summary>
         public ZENMETROEventCell(string EventName)
+            : this()
         {
+            m_strEventTitle = EventName;
             CellType = ZENMETROCellType.ZENMETROEventCell;
             m_MediaPlayerType = ZENMETROMediaPlayerTypes.WINDOWS_MEDIAPLAYER;
             m_strPlaylistFilePath = string.Empty;

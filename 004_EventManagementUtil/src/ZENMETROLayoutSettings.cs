@@ -462,12 +462,12 @@ namespace EventManagementUtil
             int iMaxColCount = GetMaxColCount();
             int iCellHeight = 0;
             int decreaseHeight = 0;
+            int iScreenWidth = m_GeneralLayoutProperties.ZENMETROScreenWidth;
             if (!GeneralLayoutProperties.GridCellScaleInPixels)
             {
-                // In percent mode the screen is forced to 100 by 100, so table widths come out as
-                // "100%"; this writes into the shared general properties, not just this page.
-                m_GeneralLayoutProperties.ZENMETROScreenWidth = 100;
-                m_GeneralLayoutProperties.ZENMETROScreenHeight = 100;
+                // In percent mode this page takes the screen as 100 wide, so table widths come
+                // out as "100%"; the stored screen size stays as it is.
+                iScreenWidth = 100;
             }
 
             // Rows are numbered from 1 to the highest RowNo present; a missing row number still
@@ -481,12 +481,12 @@ namespace EventManagementUtil
                     // Two-stage formatting: width and spacing are filled now, while {0} height,
                     // {1} cells and {2} top offset are kept as placeholders for after the row's
                     // cells are known.
-                    strTableTemplate = string.Format(strTableTemplate_hardCoded, m_GeneralLayoutProperties.ZENMETROScreenWidth, "{0}", GetBorderThicknessIfNeeded(), "{1}", "{2}");
+                    strTableTemplate = string.Format(strTableTemplate_hardCoded, iScreenWidth, "{0}", GetBorderThicknessIfNeeded(), "{1}", "{2}");
                 }
                 else
                 {
                     const string strTableTemplate_hardCoded = "<table width=\"{0}%\" height=\"{1}%\" cellspacing=\"{2}\"><tr>{3}</tr></table>";
-                    strTableTemplate = string.Format(strTableTemplate_hardCoded, m_GeneralLayoutProperties.ZENMETROScreenWidth, "{0}", GetBorderThicknessIfNeeded(), "{1}");
+                    strTableTemplate = string.Format(strTableTemplate_hardCoded, iScreenWidth, "{0}", GetBorderThicknessIfNeeded(), "{1}");
                 }
 
 
@@ -631,9 +631,16 @@ namespace EventManagementUtil
 
             for (int iRowNumber = 1; iRowNumber < iCurrentRowIndex; iRowNumber++)
             {
-                // Takes the height from the cell in column 1, so every earlier row must have a
-                // cell at column 1 or pCell is null.
-                ZENMETROCellBase pCell = GetZENMETROCell(iRowNumber, 1);
+                // Takes the height from the row's first cell; a row with no cell adds nothing.
+                ZENMETROCellBase pCell = null;
+                for (int iCol = 1; pCell == null && iCol <= GetMaxColCount(); iCol++)
+                {
+                    pCell = GetZENMETROCell(iRowNumber, iCol);
+                }
+                if (pCell == null)
+                {
+                    continue;
+                }
                 // Each earlier row adds its height plus the border thickness when borders are
                 // drawn; e.g. rows of 200 and 150 with border 2 put row 3 at top 354px.
                 iTotalHeightOfTablesInPreviousRows = iTotalHeightOfTablesInPreviousRows + pCell.Height + (m_GeneralLayoutProperties.DrawCellBorder ? m_GeneralLayoutProperties.BorderThickness : 0);

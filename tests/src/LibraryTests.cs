@@ -44,7 +44,7 @@ namespace Tests
         static ZENMETROLayoutSettings LayoutWithEvent(int iLayoutID, DateTime start)
         {
             ZENMETROLayoutSettings layout = Server.Layout(iLayoutID);
-            ZENMETROEventCell eventCell = Cell(new ZENMETROEventCell(), 2, string.Empty);
+            ZENMETROEventCell eventCell = Cell(new ZENMETROEventCell("Gala"), 2, string.Empty);
             eventCell.EventId = 7;
             eventCell.ProgramDetails.Add(Program(8, "clip.wmv", start));
             layout.ZENMETROCellArray.Add(eventCell);
@@ -63,6 +63,8 @@ namespace Tests
 
             string strHtml = layout.GenerateHTMLContent();
 
+            Assert.Equal("Gala", ((ZENMETROEventCell)layout.ZENMETROCellArray[1]).EventTitle);
+
             foreach (string strPart in new[] { "Welcome 12", "logo.png", "http://127.0.0.1/news", "clock.swf", "movie.wmv", "EventPlaylist7.asx", "ProgramPlaylist9.asx" })
             {
                 Assert.Contains(strPart, strHtml);
@@ -70,6 +72,23 @@ namespace Tests
             string strFolder = ZENMETROPath.GetPlaylistFilePath("1", 12);
             Assert.Contains("clip.wmv", File.ReadAllText(Path.Combine(strFolder, "EventPlaylist7.asx")));
             Assert.Contains("song.wmv", File.ReadAllText(Path.Combine(strFolder, "ProgramPlaylist9.asx")));
+        }
+
+        [Fact]
+        public void APixelLayoutPlacesRowsBelowRowsWithoutAFirstColumnOrMissing()
+        {
+            ZENMETROLayoutSettings layout = Server.Layout(20);
+            layout.GeneralLayoutProperties.GridCellScaleInPixels = true;
+            // Row 1 has its cell in column 2 only, row 2 has none, row 3 comes below both.
+            layout.ZENMETROCellArray[0].ColNo = 2;
+            layout.ZENMETROCellArray[0].Height = 120;
+            ZENMETROCellBase below = Server.Layout(20).ZENMETROCellArray[0];
+            below.RowNo = 3;
+            layout.ZENMETROCellArray.Add(below);
+
+            string strHtml = layout.GenerateHTMLContent();
+
+            Assert.Contains("top: 120px;", strHtml);
         }
 
         [Fact]
