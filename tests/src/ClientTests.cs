@@ -35,6 +35,37 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// A client whose reply hook fails, as a subclass's may.
+        /// </summary>
+        sealed class FailingHookClient : EventManagementUtil.EMCOMM.EMCommClient
+        {
+            protected override void OnReceiveData(string strData)
+            {
+                throw new InvalidOperationException("hook failed");
+            }
+        }
+
+        [Fact]
+        public void AFailedReplyReleasesItsConnection()
+        {
+            using (Server server = new Server())
+            {
+                string strRequest = new EventManagementXMLSerializer().SerializeEMXMLObject(new SystemInfoRequestEx());
+                // More than the two connections a host gets at once: each must be released.
+                for (int i = 0; i < 4; i++)
+                {
+                    FailingHookClient client = new FailingHookClient();
+                    client.ConnectToServer("127.0.0.1", server.Manager.Port);
+                    client.EMClientRequest.Timeout = 5000;
+                    client.SendData(strRequest);
+                    string strReply = string.Empty;
+                    EventManagementUtil.EMException.EventManagementException failure = Assert.Throws<EventManagementUtil.EMException.EventManagementException>(() => client.ReceiveData(ref strReply));
+                    Assert.Contains("hook failed", failure.EMErrorDesc);
+                }
+            }
+        }
+
         static DestinationInfoCollection Destinations(DestinationInfo destination)
         {
             DestinationInfoCollection destinations = new DestinationInfoCollection();

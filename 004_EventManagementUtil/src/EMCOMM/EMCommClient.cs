@@ -227,10 +227,16 @@ namespace EventManagementUtil.EMCOMM
                 EMClientRequest.ContentType = "text/html; charset=UTF-8";
 
                 Stream stream = EMClientRequest.GetRequestStream();
-                stream.Write(Data, 0, Data.Length);
-                // Closing the stream completes the request body, so it must happen before
-                // GetResponse is called in ReceiveData.
-                stream.Close();
+                try
+                {
+                    stream.Write(Data, 0, Data.Length);
+                }
+                finally
+                {
+                    // Closing the stream completes the request body, so it must happen before
+                    // GetResponse is called in ReceiveData; a failed write closes it too.
+                    stream.Close();
+                }
 
                 bReturn = true;
             }
@@ -391,6 +397,9 @@ namespace EventManagementUtil.EMCOMM
 				objEMException.EMErrorCode = 1329;
 				objEMException.EMErrorDesc = EMCommMessages.GetMessage (1329) + exWE.Message;
 				objEMException.EMDetailedDesc = exWE.ToString();
+				// An error status comes with a response of its own, which holds the connection.
+				if (exWE.Response != null)
+					exWE.Response.Close();
 				throw objEMException;
 			}
 			catch(InvalidOperationException exIOE)
@@ -432,6 +441,12 @@ namespace EventManagementUtil.EMCOMM
 				objEMException.EMErrorDesc = EMCommMessages.GetMessage (1333) + ex.Message;
 				objEMException.EMDetailedDesc = ex.ToString();
 				throw objEMException;
+			}
+			finally
+			{
+				// A failed read or hook still releases the connection.
+				if (EMClientResponse != null)
+					EMClientResponse.Close();
 			}
 			return bReturn;
 		}
