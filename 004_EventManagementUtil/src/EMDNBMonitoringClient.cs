@@ -297,6 +297,7 @@ namespace EventManagementUtil
         /// </summary>
         public DesktopImageResp GetDesktopImage(DestinationInfo destination)
         {
+            bool bWasAsynchronous = this.IsAsynchronous;
             try
             {
                 DesktopImageResp objDesktopImageResp = new DesktopImageResp();
@@ -317,8 +318,8 @@ namespace EventManagementUtil
 
 
 
-                // This switches the shared connection to synchronous mode and never switches it
-                // back, so later timer-driven polling on the same instance also runs in this mode.
+                // This switches the shared connection to synchronous mode for this fetch only;
+                // the mode it had is restored below, so timer-driven polling goes on as before.
                 this.IsAsynchronous = false;
 
                 if (ConnectToServer(destination.ServerIPAddress, destination.ServerPort))
@@ -338,6 +339,10 @@ namespace EventManagementUtil
             catch (Exception ex)
             {
                 throw ex;
+            }
+            finally
+            {
+                this.IsAsynchronous = bWasAsynchronous;
             }
         }
         

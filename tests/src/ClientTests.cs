@@ -270,6 +270,16 @@ namespace Tests
                     DesktopImageResp image = client.GetDesktopImage(server.Destination());
                     Assert.True(image.Succeeded);
                     Assert.Equal(4, received.DeskTopImage.Width);
+
+                    // Polling on the same client goes on bringing images.
+                    received = null;
+                    client.StartMonitoring();
+                    for (int i = 0; i < 60 && received == null; i++)
+                    {
+                        Thread.Sleep(50);
+                    }
+                    client.StopMonitoring();
+                    Assert.Equal(4, received.DeskTopImage.Width);
                 }
             }
         }

@@ -142,6 +142,7 @@ namespace EventManagementUtil.EMCOMM {
         private static void SendCallback(IAsyncResult asynchronousResult) {
             EMCommClientEx EMCommClientInstance = (EMCommClientEx)asynchronousResult.AsyncState;
             EMCommClientInstance.SendFailed = false;
+            HttpWebResponse resEventManagmentServerResponse = null;
 
             try {
                 Stream postStream = EMCommClientInstance.EMClientRequest.EndGetRequestStream(asynchronousResult);
@@ -156,7 +157,7 @@ namespace EventManagementUtil.EMCOMM {
                 // complete.
                 postStream.Close();
 
-                HttpWebResponse resEventManagmentServerResponse = (HttpWebResponse) EMCommClientInstance.EMClientRequest.GetResponse();
+                resEventManagmentServerResponse = (HttpWebResponse) EMCommClientInstance.EMClientRequest.GetResponse();
 
                 Stream streamResponse = resEventManagmentServerResponse.GetResponseStream();
                 StreamReader sreader = new StreamReader(streamResponse);
@@ -247,6 +248,10 @@ namespace EventManagementUtil.EMCOMM {
 
                 EMCommClientInstance.EMClientRequest.Abort();
                 EMCommClientInstance.allDone.Set();
+            } finally {
+                // A failed read or reply handler still releases the connection.
+                if (resEventManagmentServerResponse != null)
+                    resEventManagmentServerResponse.Close();
             }
         }
 
