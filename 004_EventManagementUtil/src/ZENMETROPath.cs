@@ -17,9 +17,9 @@ namespace EventManagementUtil
             string strRelativePath = string.Empty;
             if (cellType == ZENMETROCellType.ZENMETROHtmlPageCell)
             {
-                // The ".htm" test is a substring match, so ".html" matches too, and so does any
-                // path that merely contains ".htm" somewhere.
-                if (!strFilepath.Contains(".htm")) return strFilepath;
+                // The ".htm" test is a substring match in any case, so ".html" and ".HTM" match
+                // too, and so does any path that merely contains ".htm" somewhere.
+                if (!strFilepath.ToLower().Contains(".htm")) return strFilepath;
             }
             string strEventFilePath = string.Format("EventItems\\{0}{1}", strItemName, strExtension);
             return strEventFilePath;
@@ -28,11 +28,10 @@ namespace EventManagementUtil
         public static string GetDateTimeControlRelativeFolderPath(string strLayoutID, string strMonitorID)
         {
             string strExePath = Path.GetDirectoryName(Application.ExecutablePath);
-            // This path starts with a backslash and is not joined to strExePath. Directory.Exists
-            // and CreateDirectory therefore resolve it from the root of the current drive, not
-            // from the executable folder.
+            // The returned path starts with a backslash and is relative to the executable folder,
+            // where the folder is created.
             string strRelativeDateTimeContorlFolder = string.Format("\\Files\\Layouts\\{0}\\Monitors\\{1}\\DateTimeControls", strLayoutID, strMonitorID);
-            if (!Directory.Exists(strRelativeDateTimeContorlFolder)) Directory.CreateDirectory(strRelativeDateTimeContorlFolder);
+            if (!Directory.Exists(strExePath + strRelativeDateTimeContorlFolder)) Directory.CreateDirectory(strExePath + strRelativeDateTimeContorlFolder);
             return strRelativeDateTimeContorlFolder;
         }
 
@@ -40,32 +39,31 @@ namespace EventManagementUtil
         {
             string strExePath = Path.GetDirectoryName(Application.ExecutablePath);
             string strRelaitveEventItemFolder = string.Format("\\Files\\Layouts\\{0}\\Monitors\\{1}\\EventItems", strLayoutID, strMonitorID);
-            if (!Directory.Exists(strRelaitveEventItemFolder)) Directory.CreateDirectory(strRelaitveEventItemFolder);
+            if (!Directory.Exists(strExePath + strRelaitveEventItemFolder)) Directory.CreateDirectory(strExePath + strRelaitveEventItemFolder);
             return strRelaitveEventItemFolder;
         }
 
         /// <summary>
         /// Folder layout is Events\{event}\{program}\ and the result ends with a backslash. The
-        /// folder is created from the current drive root, because the path is not prefixed with
-        /// strExePath.
+        /// folder is created under strExePath, which the returned path leaves out.
         /// </summary>
         public static string GetEventRelativeFolderPath(string strLayoutID, string strMonitorID, int iEventID,int iProgramID)
         {
             string strExePath = Path.GetDirectoryName(Application.ExecutablePath);
             string strRelativeEventFolder = string.Format("\\Files\\Layouts\\{0}\\Monitors\\{1}\\Events\\{2}\\{3}\\", strLayoutID, strMonitorID, iEventID,iProgramID);
-            if (!Directory.Exists(strRelativeEventFolder)) Directory.CreateDirectory(strRelativeEventFolder);
+            if (!Directory.Exists(strExePath + strRelativeEventFolder)) Directory.CreateDirectory(strExePath + strRelativeEventFolder);
             return strRelativeEventFolder;
         }
 
         /// <summary>
         /// Programs\{program}\ under the monitor, with a trailing backslash. Like the other
-        /// relative helpers, it is created from the current drive root.
+        /// relative helpers, it is created under the executable folder.
         /// </summary>
         public static string GetEventProgramsRelativeFolderPath(string strLayoutID, string strMonitorID, int iProgramID)
         {
             string strExePath = Path.GetDirectoryName(Application.ExecutablePath);
             string strRelativeProgramsFolder = string.Format("\\Files\\Layouts\\{0}\\Monitors\\{1}\\Programs\\{2}\\", strLayoutID, strMonitorID, iProgramID);
-            if (!Directory.Exists(strRelativeProgramsFolder)) Directory.CreateDirectory(strRelativeProgramsFolder);
+            if (!Directory.Exists(strExePath + strRelativeProgramsFolder)) Directory.CreateDirectory(strExePath + strRelativeProgramsFolder);
             return strRelativeProgramsFolder;
         }
 
@@ -120,7 +118,7 @@ namespace EventManagementUtil
         public static string GetActualPath(string strItemPathOrUrl)
         {
             if (string.IsNullOrEmpty(strItemPathOrUrl)) return string.Empty;
-            if (strItemPathOrUrl.Contains("http://")) return strItemPathOrUrl;
+            if (strItemPathOrUrl.Contains("http://") || strItemPathOrUrl.Contains("https://")) return strItemPathOrUrl;
 
             string strExePath = Path.GetDirectoryName(Application.ExecutablePath);
             string strRelativePath = Path.GetDirectoryName(strItemPathOrUrl);
@@ -144,9 +142,8 @@ namespace EventManagementUtil
                 //Path to be genrated
                 string strReplaceValue = Path.GetFileName(strIframeSrc);
                 string strIframeEnabledPageName = "DefaultIframe.html"; 
-                // Replace swaps every occurrence of the file name in the path, not only the last
-                // segment, so a folder with the same name would also be changed.
-                string strFilePath = strIframeSrc.Replace(strReplaceValue, strIframeEnabledPageName);
+                // Only the last occurrence of the file name, the file itself, is swapped.
+                string strFilePath = strIframeSrc.Substring(0, strIframeSrc.LastIndexOf(strReplaceValue)) + strIframeEnabledPageName;
                 string strContent = "<body><iframe id=\"dnbframe\" style=\"position: absolute;top: 0px; left: 0px;width:105%; border:0;  height:100%;\" frameborder=\"0\" scrolling=\"no\" src=\"file://{0}\"></iframe></body></html>";
                 string strFileContent = "<html><head><title></title><script type=\"text/javascript\">function ReloadCellItem(playerID,playListFile){try{var frame=document.getElementById('dnbframe');var dnbframedoc=frame.contentWindow;var player=dnbframedoc.document.getElementById(playerID);player.filename=playListFile;player.play();return 'ok';}catch(err){return err.message;}}function StopCellItem(playerID){try{var frame=document.getElementById('dnbframe');var dnbframedoc=frame.contentWindow;var player=dnbframedoc.document.getElementById(playerID);player.stop();return 'ok';}catch(err){return err.message;}}</script></head>";
                 strFileContent = strFileContent +string.Format(strContent, strIframeSrc);
@@ -195,14 +192,15 @@ namespace EventManagementUtil
         }
 
         /// <summary>
-        /// The returned string ends in "bkMusic.mp3", yet it is passed to CreateDirectory, so a
-        /// folder with that name is made from the current drive root.
+        /// The returned string ends in "bkMusic.mp3"; its folder is created under the executable
+        /// folder.
         /// </summary>
         public static string GetBackroundMusicRelativePath(string strLayoutID, string strMonitorID)
         {
             string strExePath = Path.GetDirectoryName(Application.ExecutablePath);
             string strRelativePath = string.Format("\\Files\\Layouts\\{0}\\Monitors\\{1}\\bkMusic.mp3", strLayoutID, strMonitorID);
-            if (!Directory.Exists(strRelativePath)) Directory.CreateDirectory(strRelativePath);
+            string strFolder = strExePath + strRelativePath.Substring(0, strRelativePath.LastIndexOf("\\"));
+            if (!Directory.Exists(strFolder)) Directory.CreateDirectory(strFolder);
             return strRelativePath;
 
         }

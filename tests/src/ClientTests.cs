@@ -83,7 +83,12 @@ namespace Tests
             client.RunWorkerAsync();
             Assert.True(done.WaitOne(30000));
             bSucceeded = bResult;
-            return progress;
+            // Progress goes through the thread pool and may land after the completion.
+            Thread.Sleep(200);
+            lock (progress)
+            {
+                return new List<HttpDataTransferEventArgs>(progress);
+            }
         }
 
         static ZENMETROLayoutSettings Layout(int iLayoutID)

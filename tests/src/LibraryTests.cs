@@ -56,6 +56,8 @@ namespace Tests
         public void GenerateHtmlContentHoldsEveryCellAndWritesTheEventPlaylists()
         {
             ZENMETROLayoutSettings layout = LayoutWithEvent(12, DateTime.Now);
+            // An item streamed from a secure address stays an address in the playlist.
+            ((ZENMETROEventCell)layout.ZENMETROCellArray[1]).ProgramDetails[0].EventItemDetails[0].EventItemFile.ItemPathOrURL = "https://127.0.0.1/clip.wmv";
             layout.ZENMETROCellArray.Add(Cell(new ZENMETROImageCell(), 4, "\\Files\\Layouts\\12\\Monitors\\1\\logo.png"));
             layout.ZENMETROCellArray.Add(Cell(new ZENMETROHtmlPageCell(), 5, "http://127.0.0.1/news"));
             layout.ZENMETROCellArray.Add(Cell(new ZENMETRODateCell(), 6, "C:\\App\\Files\\Layouts\\12\\Monitors\\1\\clock.swf"));
@@ -70,7 +72,7 @@ namespace Tests
                 Assert.Contains(strPart, strHtml);
             }
             string strFolder = ZENMETROPath.GetPlaylistFilePath("1", 12);
-            Assert.Contains("clip.wmv", File.ReadAllText(Path.Combine(strFolder, "EventPlaylist7.asx")));
+            Assert.Contains("\"https://127.0.0.1/clip.wmv\"", File.ReadAllText(Path.Combine(strFolder, "EventPlaylist7.asx")));
             Assert.Contains("song.wmv", File.ReadAllText(Path.Combine(strFolder, "ProgramPlaylist9.asx")));
         }
 
