@@ -101,10 +101,11 @@ namespace EventManagementUtil
         /// <param name="deleteZipFile"></param>
         public static void UnZipFiles(string zipPathAndFile, string outputFolder, string password, bool deleteZipFile)
         {
+            ZipInputStream zipStream = null;
             try
             {
                 // Streams entries one at a time instead of loading the whole archive into memory.
-                ZipInputStream zipStream = new ZipInputStream(File.OpenRead(zipPathAndFile));
+                zipStream = new ZipInputStream(File.OpenRead(zipPathAndFile));
 
                 // Only a non-empty password is applied; null or empty leaves the archive treated
                 // as unprotected.
@@ -153,24 +154,30 @@ namespace EventManagementUtil
                             //Write entry contents into output file
                             FileStream streamWriter = File.Create(fileNamePath);
 
-                            int size = 2048;
-                            byte[] data = new byte[2048];
-                            while (true)
+                            try
                             {
-                                // Copies the entry in 2048-byte chunks until Read returns zero at
-                                // the end of the current entry.
-                                size = zipStream.Read(data, 0, data.Length);
-                                if (size > 0)
+                                int size = 2048;
+                                byte[] data = new byte[2048];
+                                while (true)
                                 {
-                                    streamWriter.Write(data, 0, size);
-                                }
-                                else
-                                {
-                                    break;
+                                    // Copies the entry in 2048-byte chunks until Read returns zero at
+                                    // the end of the current entry.
+                                    size = zipStream.Read(data, 0, data.Length);
+                                    if (size > 0)
+                                    {
+                                        streamWriter.Write(data, 0, size);
+                                    }
+                                    else
+                                    {
+                                        break;
+                                    }
                                 }
                             }
-                            //Close output stream
-                            streamWriter.Close();
+                            finally
+                            {
+                                //Close output stream, after a failed read too
+                                streamWriter.Close();
+                            }
                         }
                     }
                 }
@@ -187,6 +194,12 @@ namespace EventManagementUtil
                 // Rethrows with the original message but passes the original's inner exception, so
                 // the original exception's own stack trace is not kept.
                 throw new Exception(ex.Message, ex.InnerException);
+            }
+            finally
+            {
+                // A failed extraction still releases the zip file.
+                if (zipStream != null)
+                    zipStream.Close();
             }
         }
 

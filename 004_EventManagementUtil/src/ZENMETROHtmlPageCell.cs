@@ -112,7 +112,7 @@ namespace EventManagementUtil
                 // Paths containing ".htm", which also matches ".html", are treated as local pages
                 // and resolved per item. Anything else is used unchanged as a URL. A null
                 // ItemPathOrURL throws here.
-                if (ItemPathOrURL.Contains(".htm"))
+                if (ItemPathOrURL.ToLower().Contains(".htm"))
                 {
                     strFilePath = ZENMETROPath.GetEventItemFileRelativePath(ItemName, ItemPathOrURL, CellType);
                 }
@@ -129,7 +129,7 @@ namespace EventManagementUtil
             }
             catch (Exception Ex)
             {
-                throw new EventManagementException(ERROR_CODE, "An error occured while generating html from html event item." + "Details " + Ex.Message, Ex.InnerException);
+                throw new EventManagementException(ERROR_CODE, "An error occured while generating html from html event item." + "Details " + Ex.Message, Ex);
             }
         }
     }

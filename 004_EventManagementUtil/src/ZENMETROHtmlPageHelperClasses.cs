@@ -148,20 +148,21 @@ namespace EventManagementUtil
         }
 
         /// <summary>
-        /// Restores the music captured by ToBase64String to strUrlPath. Any existing file is
-        /// deleted first. If nothing was loaded, FromBase64String receives null and the error is
-        /// rethrown wrapped.
+        /// Restores the music captured by ToBase64String to strUrlPath, replacing any existing file.
+        /// If nothing was loaded, FromBase64String receives null and the error is rethrown
+        /// wrapped, before the existing file is touched.
         /// </summary>
         public void ToMusicFile(string strUrlPath)
         {
             try
             {
+                byte[] musicBytes = Convert.FromBase64String(m_strBase64MusicFile);
                 if (System.IO.File.Exists(strUrlPath))
                 {
                     System.IO.File.Delete(strUrlPath);
                 }
 
-                System.IO.File.WriteAllBytes(strUrlPath, Convert.FromBase64String(m_strBase64MusicFile));
+                System.IO.File.WriteAllBytes(strUrlPath, musicBytes);
             }
             catch (Exception e)
             {

@@ -69,9 +69,7 @@ namespace EventManagementUtil
             }
             catch (Exception Ex)
             {
-                // Only the caught exception's inner exception is passed on, not the caught
-                // exception itself, so its stack trace is dropped.
-                throw new EventManagementException(ERROR_CODE, "An error occured while generating html from image item cell. Deatils " + Ex.Message, Ex.InnerException);
+                throw new EventManagementException(ERROR_CODE, "An error occured while generating html from image item cell. Deatils " + Ex.Message, Ex);
             }
         }
     }

@@ -88,12 +88,11 @@ namespace EventManagementUtil
 		}
 
 		/// <summary>
-		/// Still uses reference hashing, so two groups that are Equal can hash differently. Hashed
-		/// containers will not find them by name.
+		/// Hashes the Name, as Equals compares it, so hashed containers find groups by name.
 		/// </summary>
 		public override int GetHashCode()
 		{
-			return base.GetHashCode ();
+			return this.Name == null ? 0 : this.Name.GetHashCode();
 		}
 		#endregion
 	}

@@ -148,6 +148,12 @@ namespace EventManagementUtil
 				return true;
 			return false ;			
 		}
+
+		// Hashes the Name, as Equals compares it.
+		public override int GetHashCode()
+		{
+			return this.Name == null ? 0 : this.Name.GetHashCode();
+		}
 		#endregion
 	}
 }

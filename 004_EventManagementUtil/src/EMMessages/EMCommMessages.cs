@@ -157,9 +157,7 @@ namespace EventManagementUtil.EMMessages
             AddMessage(ID_FRAMEWORK_COMM_SERVER_FAILED_START_LISTENING_EXCEPTION, "Failed to start listener. Exception. ");
 
             AddMessage(ID_FRAMEWORK_COMM_SERVER_FAILED_STOP_LISTENING_OBJECT_DISPOSED, "Failed to stop listener properly. ObjectDisposedException. ");
-            // Both stop-listening codes map to the same ObjectDisposedException text, so the log
-            // cannot tell them apart.
-            AddMessage(ID_FRAMEWORK_COMM_SERVER_FAILED_STOP_LISTENING_EXCEPTION, "Failed to stop listener properly. ObjectDisposedException. ");
+            AddMessage(ID_FRAMEWORK_COMM_SERVER_FAILED_STOP_LISTENING_EXCEPTION, "Failed to stop listener properly. Exception. ");
 
             AddMessage(ID_FRAMEWORK_COMM_SERVER_FAILED_START_EM_SERVER_PORT_NOT_MENTIONED, "Failed to start EM Server. Port is not mentioned. ");
             AddMessage(ID_FRAMEWORK_COMM_SERVER_FAILED_START_EM_SERVER_HTTP_LISTENER, "Failed to start EM Server. HttpListenerException. ");
@@ -200,10 +198,14 @@ namespace EventManagementUtil.EMMessages
         {
             try
             {
-                if (m_bInitialised == false)
+                // One thread fills the dictionary; the others wait for it, then only read.
+                lock (m_CommMessages)
                 {
-                    //Initialize the dictionary;
-                    InitializeMessages();
+                    if (m_bInitialised == false)
+                    {
+                        //Initialize the dictionary;
+                        InitializeMessages();
+                    }
                 }
 
                 return m_CommMessages[iKey];
