@@ -760,8 +760,9 @@ namespace EventManagementUtil
             {
 
                 EventManagementXMLSerializer xmlSerializer = new EventManagementXMLSerializer();
-                AddEventItemResp eriResponse = new AddEventItemResp();
-                eriResponse = (AddEventItemResp)xmlSerializer.DeSerializeEMXMLString(strResponse, eriResponse.GetType());
+                // The display server answers a block with SendItemBlockDataResp.
+                SendItemBlockDataResp eriResponse = new SendItemBlockDataResp();
+                eriResponse = (SendItemBlockDataResp)xmlSerializer.DeSerializeEMXMLString(strResponse, eriResponse.GetType());
 
 
                 return eriResponse.RespData.Status;

@@ -172,10 +172,10 @@ namespace Tests
                     HttpListenerContext context;
                     try { context = listener.GetContext(); } catch (Exception) { return; }
                     string strXml = new StreamReader(context.Request.InputStream).ReadToEnd();
-                    EMRespBase resp = strXml.Contains("<SendItemBlockDataReq") ? (EMRespBase)new AddEventItemResp() : new SendLayoutResp();
+                    EMRespBase resp = strXml.Contains("<SendItemBlockDataReq") ? (EMRespBase)new SendItemBlockDataResp() : new SendLayoutResp();
                     resp.RespData = new EventManagementRespData();
                     resp.RespData.Status = true;
-                    if (resp is AddEventItemResp)
+                    if (resp is SendItemBlockDataResp)
                     {
                         blocks.Add(Server.Deserialize<SendItemBlockDataReq>(strXml).ItemBlockData);
                         resp.RespData.Status = bAcceptBlocks;
