@@ -267,7 +267,8 @@ namespace CMEMServerLib
         {
             try
             {
-                // The 64-bit time since start, in milliseconds: Environment.TickCount wraps after 24.9 days.
+                // Milliseconds since the system started, counted in 64 bits: Environment.TickCount
+                // wraps after 24.9 days.
                 long iUpTime = System.Diagnostics.Stopwatch.GetTimestamp() / (System.Diagnostics.Stopwatch.Frequency / 1000);
                 long iSecond = iUpTime / 1000;
                 long iMinute = iSecond / 60;
