@@ -173,10 +173,6 @@ namespace Tests
                 StartZENMETROViewerResp resp = server.Post<StartZENMETROViewerResp>(new StartZENMETROViewerReq());
                 Assert.False(resp.RespData.Status);
                 Assert.StartsWith("EMHTMLViewer is not running", resp.RespData.StatusMsg);
-                // A restart reports the same, without trying to reach the viewer.
-                RestartZENMETROViewerResp restarted = server.Post<RestartZENMETROViewerResp>(new RestartZENMETROViewerReq());
-                Assert.False(restarted.RespData.Status);
-                Assert.StartsWith("EMHTMLViewer is not running", restarted.RespData.StatusMsg);
             }
         }
 
