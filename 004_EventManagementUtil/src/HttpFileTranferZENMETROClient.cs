@@ -687,8 +687,6 @@ namespace EventManagementUtil
                         blockSize = (int)remaining;
                     }
                 }
-                fileStream.Close();
-
             }
             catch (Exception ex)
             {
@@ -700,6 +698,7 @@ namespace EventManagementUtil
             }
             finally
             {
+                // Closes the stream after the last block and after a failure alike.
                 if (fileStream != null)
                     fileStream.Close();
             }
@@ -912,9 +911,6 @@ namespace EventManagementUtil
                         blockSize = (int)remaining;
                     }
                 }
-
-                fileStream.Close();
-
             }
             catch (Exception ex)
             {
@@ -924,6 +920,7 @@ namespace EventManagementUtil
             }
             finally
             {
+                // Closes the stream after the last block and after a failure alike.
                 if (fileStream != null)
                     fileStream.Close();
             }

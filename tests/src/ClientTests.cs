@@ -143,9 +143,7 @@ namespace Tests
                 Assert.Equal("Hall", saved.MultipleLayoutShowSettings.LayoutGroup.Name);
 
                 // Sent on its own, the group goes with its last layout only: one viewer refresh.
-                StartViewerResp started = new StartViewerResp();
-                started.Status = true;
-                using (FakeViewer viewer = new FakeViewer(server.Settings.StartViewerPort, started))
+                using (FakeViewer viewer = new FakeViewer(server.Settings.StartViewerPort, ServerCommandTests.Started()))
                 {
                     new HttpFileTranferZENMETROClient().SendLayoutGroup(group, server.Destination(), true, true);
                     Assert.Equal(new[] { "StartViewerReq" }, viewer.Requests);

@@ -17,7 +17,7 @@ namespace Tests
     /// </summary>
     public class ServerCommandTests
     {
-        static StartViewerResp Started()
+        internal static StartViewerResp Started()
         {
             StartViewerResp resp = new StartViewerResp();
             resp.Status = true;

@@ -374,9 +374,6 @@ namespace EventManagementUtil.EMCOMM
 
 				objStream.Close();
 				sr.Close();
-				
-				// Closing the response releases the connection for reuse.
-				EMClientResponse.Close();
 				bReturn = true;
 			}
 			catch(NotSupportedException exNS)
@@ -444,7 +441,8 @@ namespace EventManagementUtil.EMCOMM
 			}
 			finally
 			{
-				// A failed read or hook still releases the connection.
+				// Closing the response releases the connection for reuse, after a failed read or
+				// hook too.
 				if (EMClientResponse != null)
 					EMClientResponse.Close();
 			}
