@@ -25,7 +25,7 @@ namespace MidaNix
 
     [global::System.Runtime.InteropServices.ComImportAttribute()]
     [global::System.Runtime.InteropServices.GuidAttribute("FB1A7DA9-1BE2-4A8A-9CFA-9B0E61C173A0")]
-    [global::System.Runtime.InteropServices.TypeLibTypeAttribute(((global::System.Runtime.InteropServices.TypeLibTypeFlags)((global::System.Int16)4288)))]
+    [global::System.Runtime.InteropServices.TypeLibTypeAttribute(global::System.Runtime.InteropServices.TypeLibTypeFlags.FDispatchable | global::System.Runtime.InteropServices.TypeLibTypeFlags.FNonExtensible | global::System.Runtime.InteropServices.TypeLibTypeFlags.FDual)]
     public interface ILocalVideoSource
     {
         /// <summary>
@@ -33,7 +33,7 @@ namespace MidaNix
         /// this member; let_ marks a by-value property put, not a by-reference set.
         /// </summary>
         [global::System.Runtime.InteropServices.DispIdAttribute(-512)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(((global::System.Runtime.InteropServices.TypeLibFuncFlags)((global::System.Int16)12)))]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(global::System.Runtime.InteropServices.TypeLibFuncFlags.FBindable | global::System.Runtime.InteropServices.TypeLibFuncFlags.FRequestEdit)]
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [global::System.Runtime.CompilerServices.SpecialNameAttribute()]
         void let_Font([global::System.Runtime.InteropServices.In()] [global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.Interface)] [global::System.Runtime.InteropServices.ComAliasNameAttribute("stdole.IFontDisp")] stdole.IFontDisp ppFont);
@@ -64,8 +64,8 @@ namespace MidaNix
     /// </summary>
     [global::System.Runtime.InteropServices.ComImportAttribute()]
     [global::System.Runtime.InteropServices.GuidAttribute("3940C03B-7C4D-4A39-95A0-701E0BFC4B74")]
-    [global::System.Runtime.InteropServices.TypeLibTypeAttribute((global::System.Runtime.InteropServices.TypeLibTypeFlags)((global::System.Int16)34))]
-    [global::System.Runtime.InteropServices.ClassInterfaceAttribute((global::System.Runtime.InteropServices.ClassInterfaceType)((global::System.Int16)0))]
+    [global::System.Runtime.InteropServices.TypeLibTypeAttribute(global::System.Runtime.InteropServices.TypeLibTypeFlags.FCanCreate | global::System.Runtime.InteropServices.TypeLibTypeFlags.FControl)]
+    [global::System.Runtime.InteropServices.ClassInterfaceAttribute(global::System.Runtime.InteropServices.ClassInterfaceType.None)]
     [global::System.Runtime.InteropServices.ComSourceInterfacesAttribute("MidaNix._ILocalVideoSourceEvents\0\0")]
     public class LocalVideoSourceClass : MidaNix.ILocalVideoSource, MidaNix.LocalVideoSource, MidaNix._ILocalVideoSourceEvents_Event
     {
@@ -75,7 +75,7 @@ namespace MidaNix
         /// the interface declaration.
         /// </summary>
         [global::System.Runtime.InteropServices.DispIdAttribute(-512)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(((global::System.Runtime.InteropServices.TypeLibFuncFlags)((global::System.Int16)12)))]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(global::System.Runtime.InteropServices.TypeLibFuncFlags.FBindable | global::System.Runtime.InteropServices.TypeLibFuncFlags.FRequestEdit)]
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [global::System.Runtime.CompilerServices.SpecialNameAttribute()]
         public virtual extern void let_Font([global::System.Runtime.InteropServices.In()] [global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.Interface)] [global::System.Runtime.InteropServices.ComAliasNameAttribute("stdole.IFontDisp")] stdole.IFontDisp ppFont);

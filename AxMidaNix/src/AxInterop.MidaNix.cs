@@ -44,7 +44,7 @@ namespace AxMidaNix {
                 // and the getter can fall back to it.
                 base.BackColor = value;
                 if ((ocx != null)) {
-                    ocx.BackColor = ((uint)(GetOleColorFromColor(value)));
+                    ocx.BackColor = GetOleColorFromColor(value);
                 }
             }
         }
@@ -88,7 +88,7 @@ namespace AxMidaNix {
             set {
                 base.ForeColor = value;
                 if ((ocx != null)) {
-                    ocx.ForeColor = ((uint)(GetOleColorFromColor(value)));
+                    ocx.ForeColor = GetOleColorFromColor(value);
                 }
             }
         }

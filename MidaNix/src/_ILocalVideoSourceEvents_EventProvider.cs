@@ -29,7 +29,7 @@ namespace MidaNix
             // little-endian, so the bytes do not match the textual GUID order.
             System.Guid g = new System.Guid(new byte[] {245, 67, 6, 191, 50, 37, 218, 65, 152, 154, 136, 106, 201, 70, 202, 187});
             m_ConnectionPointContainer.FindConnectionPoint(ref g, out pCP);
-            m_ConnectionPoint = ((IConnectionPoint)(pCP));
+            m_ConnectionPoint = pCP;
             // Create our contained list.
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }

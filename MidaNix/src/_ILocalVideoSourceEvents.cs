@@ -7,7 +7,7 @@ namespace MidaNix
     [global::System.Runtime.InteropServices.ComImportAttribute()]
     [global::System.Runtime.InteropServices.GuidAttribute("BF0643F5-2532-41DA-989A-886AC946CABB")]
     [global::System.Runtime.InteropServices.InterfaceTypeAttribute(global::System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
-    [global::System.Runtime.InteropServices.TypeLibTypeAttribute((global::System.Runtime.InteropServices.TypeLibTypeFlags)((global::System.Int16)4096))]
+    [global::System.Runtime.InteropServices.TypeLibTypeAttribute(global::System.Runtime.InteropServices.TypeLibTypeFlags.FDispatchable)]
     public interface _ILocalVideoSourceEvents
     {
     }
@@ -17,7 +17,7 @@ namespace MidaNix
     /// _ILocalVideoSourceEvents_EventProvider.
     /// </summary>
     [global::System.Runtime.InteropServices.ComEventInterfaceAttribute(typeof(MidaNix._ILocalVideoSourceEvents), typeof(MidaNix._ILocalVideoSourceEvents_EventProvider))]
-    [global::System.Runtime.InteropServices.TypeLibTypeAttribute((global::System.Runtime.InteropServices.TypeLibTypeFlags)((global::System.Int16)16))]
+    [global::System.Runtime.InteropServices.TypeLibTypeAttribute(global::System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     public interface _ILocalVideoSourceEvents_Event
     {
     }
