@@ -149,8 +149,7 @@ namespace WebBrowserUtility
                              + "Preview Failed !!!!</p>"
                              + "<p><font size=\"3\" face=\"arial\" color=\"black\">Details: {0}</font></p>"
                              + "</td></tr></body></html>";
-            string strDisplay = string.Format(strHTML, strErrorMessage);
-            return strDisplay;
+            return string.Format(strHTML, strErrorMessage);
         }
         #endregion
 
