@@ -1,7 +1,7 @@
 #!/usr/bin/env python3
 """Stand-in for the IxneVio CMS web service (another program, an ASMX service on Windows).
 
-It answers the two SOAP 1.1 calls the display server's proxy (002_CMEMServerLib/src/Reference.cs)
+It answers the two SOAP 1.1 calls the display server's proxy (CMEMServerLib/src/Reference.cs)
 makes, at the proxy's URL path, on 127.0.0.1:
   GetLatestLayoutInfo  -> the newest .zip file in the folder: its name and its modification time
                           as UploadTime ("dd_MM_yy_HH_mm_ss");

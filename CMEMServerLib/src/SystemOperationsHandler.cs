@@ -40,8 +40,7 @@ namespace CMEMServerLib
                 objTempResp.StatusMsg = strMsg;
                 objSystemOperationsResp.RespData = objTempResp;
 
-                string strRetVal = this.SerializeEMXMLObject(objSystemOperationsResp);
-                return strRetVal;
+                return this.SerializeEMXMLObject(objSystemOperationsResp);
             }
             catch (System.Exception exc)
             {

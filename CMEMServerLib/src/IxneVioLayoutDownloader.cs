@@ -16,7 +16,7 @@ namespace CMEMServerLib
         private int m_iChunkCount;
         private string m_strDownloadedFilePath;
 
-        private int m_iRetryStance = 1;
+        private int m_iRetryWaitMinutes = 1;
 
         public string WebserviceUrl
         {
@@ -110,10 +110,10 @@ namespace CMEMServerLib
             }
             catch (Exception Ex)
             {
-                if (m_iRetryStance <= 5)
+                if (m_iRetryWaitMinutes <= 5)
                 {
-                    System.Threading.Thread.Sleep(1 * 60 * 1000 * m_iRetryStance);
-                    m_iRetryStance += 2;
+                    System.Threading.Thread.Sleep(1 * 60 * 1000 * m_iRetryWaitMinutes);
+                    m_iRetryWaitMinutes += 2;
                     DownloadFile();
                     return;
                 }

@@ -176,8 +176,7 @@ namespace CMEMServerLib
         {
             try
             {
-                string strResult = RunQuery("Processor", "ProcessorId");
-                return strResult;
+                return RunQuery("Processor", "ProcessorId");
             }
             catch (Exception)
             {
@@ -190,8 +189,7 @@ namespace CMEMServerLib
         {
             try
             {
-                string strResult = RunQuery("PhysicalMedia", "SerialNumber");
-                return strResult;
+                return RunQuery("PhysicalMedia", "SerialNumber");
             }
             catch (Exception)
             {
@@ -203,17 +201,16 @@ namespace CMEMServerLib
         /// <summary>
         ///  Queries the given Win32 hardware class and returns the given property of the first object found
         /// </summary>
-        private static string RunQuery(string TableName, string MethodName)
+        private static string RunQuery(string TableName, string PropertyName)
         {
             using (System.Management.ManagementObjectSearcher myObjectSearcher = new System.Management.ManagementObjectSearcher("Select * from Win32_" + TableName))
             using (System.Management.ManagementObjectCollection objCollection = myObjectSearcher.Get())
             {
-                foreach (System.Management.ManagementObject cntMaterialProperty in objCollection)
+                foreach (System.Management.ManagementObject objManagementObject in objCollection)
                 {
                     try
                     {
-                        String vt = cntMaterialProperty[MethodName].ToString();
-                        return vt;
+                        return objManagementObject[PropertyName].ToString();
                     }
                     catch (Exception)
                     {
@@ -277,8 +274,7 @@ namespace CMEMServerLib
                 iMinute = iMinute % 60;
                 long iDay = iHour / 24;
                 iHour = iHour % 24;
-                string strStartTime = iDay.ToString() + " Day(s) " + iHour.ToString() + " Hour(s) " + iMinute.ToString() + " Minute(s) " + iSecond.ToString() + " Second(s) ";
-                return strStartTime;
+                return iDay.ToString() + " Day(s) " + iHour.ToString() + " Hour(s) " + iMinute.ToString() + " Minute(s) " + iSecond.ToString() + " Second(s) ";
             }
             catch (Exception Ex)
             {

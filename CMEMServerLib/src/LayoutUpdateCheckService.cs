@@ -11,12 +11,12 @@ namespace CMEMServerLib
     /// </summary>
     public class LayoutUpdateCheckService
     {
-        private string m_iDestination;
+        private string m_strDestination;
 
         public string Destination
         {
-            get { return m_iDestination; }
-            set { m_iDestination = value; }
+            get { return m_strDestination; }
+            set { m_strDestination = value; }
         }
 
         private string m_strWebserviceURL;
@@ -105,7 +105,7 @@ namespace CMEMServerLib
 
                         UpdateFoundEventArgs e = new UpdateFoundEventArgs();
                         e.LayoutPath = resp.LayoutPath;
-                        e.Destination = m_iDestination;
+                        e.Destination = m_strDestination;
                         e.Time = LastUpdatedTimeStamp;
                         e.WebserviceUrl = m_strWebserviceURL;
 
@@ -180,20 +180,20 @@ namespace CMEMServerLib
             get { return m_Time; }
             set { m_Time = value; }
         }
-        private string m_iDestination;
+        private string m_strDestination;
 
         public string Destination
         {
-            get { return m_iDestination; }
-            set { m_iDestination = value; }
+            get { return m_strDestination; }
+            set { m_strDestination = value; }
         }
 
-        private string m_srtLayoutPath;
+        private string m_strLayoutPath;
 
         public string LayoutPath
         {
-            get { return m_srtLayoutPath; }
-            set { m_srtLayoutPath = value; }
+            get { return m_strLayoutPath; }
+            set { m_strLayoutPath = value; }
         }
     }
 }

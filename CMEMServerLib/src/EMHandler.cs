@@ -233,8 +233,7 @@ namespace CMEMServerLib
                 string strXMLData = xmlDoc.InnerXml;
       
                 EventManagementXMLSerializer objEMXML = new EventManagementXMLSerializer();
-                EMServerSettings emServerSettings = (EMServerSettings)objEMXML.DeSerializeEMXMLString(strXMLData, typeof(EMServerSettings));
-                return emServerSettings;
+                return (EMServerSettings)objEMXML.DeSerializeEMXMLString(strXMLData, typeof(EMServerSettings));
             }
             catch (Exception exc)
             {
