@@ -49,7 +49,7 @@ namespace CMEMServerLib
             {
                 ZENMETROLayoutSettings objZENMETROSetting = new ZENMETROLayoutSettings();
                
-                SendLayoutReq obj = new SendLayoutReq();
+                SendLayoutReq objSendLayoutReq = new SendLayoutReq();
                 string strFilePath=string.Empty;
                 string html=string.Empty;
                 string strMonitorID=string.Empty;
@@ -64,20 +64,20 @@ namespace CMEMServerLib
 
                         // Malformed XML throws here and ends up in the XmlException catch below as
                         // a failed response.
-                        obj = (SendLayoutReq)this.DeSerializeEMXMLString(strXML, obj.GetType());
+                        objSendLayoutReq = (SendLayoutReq)this.DeSerializeEMXMLString(strXML, objSendLayoutReq.GetType());
                         m_objMEMManager.LogWarning("AddLayoutRequestHandler::HandleXMLData", "Xml deserialized successfully "+strType, -1, EMLogLevel.elError);
-                        if (!this.AuthenticationRequest(obj.AuthenticationInfo.UserName, obj.AuthenticationInfo.Password))
+                        if (!this.AuthenticationRequest(objSendLayoutReq.AuthenticationInfo.UserName, objSendLayoutReq.AuthenticationInfo.Password))
                         {
                             m_objMEMManager.LogWarning("AddLayoutRequestHandler::HandleXMLData", "Authentication Failed "+strType, -1, EMLogLevel.elError);
                             strRespXML = GenerateResp("Authentication Failed", false);
                             return strRespXML;
                         }
                         m_objMEMManager.LogWarning("AddLayoutRequestHandler::HandleXMLData", "SendLayoutReq Successfully Authenticated", -1, EMLogLevel.elError);
-                        strMonitorID = obj.MonitorInfo.MonitorID;
+                        strMonitorID = objSendLayoutReq.MonitorInfo.MonitorID;
                         // Both IDs become parts of the HTML file path, so each must be a single
                         // file name with no invalid file-name characters and not "." or "..". A
                         // null or empty ID passes this check.
-                        if (!IsSinglePathComponent(strMonitorID) || !IsSinglePathComponent(obj.Layout.LayoutID.ToString()))
+                        if (!IsSinglePathComponent(strMonitorID) || !IsSinglePathComponent(objSendLayoutReq.Layout.LayoutID.ToString()))
                         {
                             m_objMEMManager.LogWarning("AddLayoutRequestHandler::HandleXMLData", "Invalid monitor or layout ID " + strType, -1, EMLogLevel.elError);
                             strRespXML = GenerateResp("Invalid monitor or layout ID", false);
@@ -86,11 +86,11 @@ namespace CMEMServerLib
                         
                         // The path is computed before the null check below, which guards only the
                         // writing and settings steps.
-                        strFilePath = ZENMETROPath.GetDefaultHtmlFilePath(obj.Layout.LayoutID.ToString(),obj.MonitorInfo.MonitorID);
+                        strFilePath = ZENMETROPath.GetDefaultHtmlFilePath(objSendLayoutReq.Layout.LayoutID.ToString(),objSendLayoutReq.MonitorInfo.MonitorID);
                         
-                        if (m_objMEMManager != null && obj != null)
+                        if (m_objMEMManager != null && objSendLayoutReq != null)
                         {
-                            objZENMETROSetting = obj.Layout;
+                            objZENMETROSetting = objSendLayoutReq.Layout;
                             // The video source is written into the generated HTML only when the
                             // server setting enables it; otherwise an empty string is used.
                             objZENMETROSetting.DirectXVideoSource = (this.ServerSettings.UseDirectXVideoSource == true) ? this.ServerSettings.DirectXVideoSource : string.Empty;
@@ -103,34 +103,34 @@ namespace CMEMServerLib
 
                             // The settings are saved only after the in-memory fields are changed,
                             // so the saved file holds the new values.
-                            if (obj.Layout.SetAsDefaultDisplayLayout == true)
+                            if (objSendLayoutReq.Layout.SetAsDefaultDisplayLayout == true)
                             {
-                                ServerSettings.LastViewedMonitorID = obj.MonitorInfo.MonitorID;
-                                ServerSettings.LastViewedLayoutID = obj.Layout.LayoutID.ToString();
+                                ServerSettings.LastViewedMonitorID = objSendLayoutReq.MonitorInfo.MonitorID;
+                                ServerSettings.LastViewedLayoutID = objSendLayoutReq.Layout.LayoutID.ToString();
                                 strRespXML = GenerateResp("Request processed successfully", true);
                                 EMServerSettings.SaveServerSettings(ServerSettings);
                             }
                             // Multi-layout wins: when both flags are set, only the multi-layout
                             // settings are stored as the last request and LastSetLayout is left as
                             // it was.
-                            if (obj.IsMultipleLayoutSendReq == true && obj.SetThisLayoutAsDefaultLayout == true)
+                            if (objSendLayoutReq.IsMultipleLayoutSendReq == true && objSendLayoutReq.SetThisLayoutAsDefaultLayout == true)
                             {
                                 this.ServerSettings.LastRequestName="SetMultipleLayoutReq";
-                                this.ServerSettings.MultipleLayoutShowSettings = obj.MultipleLayoutSettings;
+                                this.ServerSettings.MultipleLayoutShowSettings = objSendLayoutReq.MultipleLayoutSettings;
                                 strRespXML = GenerateResp("Request processed successfully", true);
                                 EMServerSettings.SaveServerSettings(ServerSettings);
                             }
-                            else if (obj.SetThisLayoutAsDefaultLayout == true)
+                            else if (objSendLayoutReq.SetThisLayoutAsDefaultLayout == true)
                             {
                                 this.ServerSettings.LastRequestName = "StartStreamingReq";
-                                this.ServerSettings.LastSetLayout = obj.Layout;
+                                this.ServerSettings.LastSetLayout = objSendLayoutReq.Layout;
                                 strRespXML = GenerateResp("Request processed successfully", true);
                                 EMServerSettings.SaveServerSettings(ServerSettings);
                             }
                             // Runs after the settings are saved, so the check on LastSetLayout
                             // sees this layout when it was just stored as the default, and an
                             // earlier stored layout otherwise.
-                            if (obj.RestartViewerAfterThisRequest == true)
+                            if (objSendLayoutReq.RestartViewerAfterThisRequest == true)
                             {
                                 StartZENMETROViewerRequestHandler handler = new StartZENMETROViewerRequestHandler(m_objMEMManager, ServerSettings);
                                 StartViewerResp StartResp = null;

@@ -69,8 +69,8 @@ namespace CMEMServerLib
 
         public void BeginDownload()
         {
-            System.Threading.Thread obj = new System.Threading.Thread(new System.Threading.ThreadStart(this.DownloadFile));
-            obj.Start();
+            System.Threading.Thread objThread = new System.Threading.Thread(new System.Threading.ThreadStart(this.DownloadFile));
+            objThread.Start();
         }
         public void DownloadFile()
         {
