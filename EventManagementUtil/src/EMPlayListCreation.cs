@@ -124,7 +124,7 @@ namespace EventManagementUtil
         /// <param name="Item">playlist item to be added to the collection</param>
         public void Add(ZENMETROPlayListItem Item)
         {
-            this.List.Add((object)Item);
+            this.List.Add(Item);
         }
     }
 

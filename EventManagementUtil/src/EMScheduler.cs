@@ -288,7 +288,7 @@ namespace EventManagementUtil
                     if (triggerInfo.UseDate && triggerInfo.UseTime)
                     {
 
-                        #region Condition1
+                        #region Start trigger
                         // Start and end are exclusive within one tick. If both match in the same
                         // second, only start fires and end is checked again on the next tick.
                         if ((DateTime.Compare(triggerInfo.StartDate.Date, dtCurrentDateTime.Date) == 0) && (Convert.ToInt32(triggerInfo.StartTime.TimeOfDay.TotalSeconds) == Convert.ToInt32(dtCurrentDateTime.TimeOfDay.TotalSeconds)) && !triggerInfo.IsStartTriggerHappened())
@@ -297,7 +297,7 @@ namespace EventManagementUtil
                             RaiseScheduledDateTimeHappened(new EMSchedulerEventArgs(EM_TRIGGER_TYPE.START,triggerInfo));
                         }
                         #endregion
-                        #region Condition2
+                        #region End trigger
                         else if ((DateTime.Compare(triggerInfo.EndDate.Date, dtCurrentDateTime.Date) == 0) && (Convert.ToInt32(triggerInfo.EndTime.TimeOfDay.TotalSeconds) == Convert.ToInt32(dtCurrentDateTime.TimeOfDay.TotalSeconds))&& !triggerInfo.IsEndTriggerHappened())
                         {
                             triggerInfo.SetEndTriggerAsHappned();
@@ -308,7 +308,7 @@ namespace EventManagementUtil
                     }
                     else if (triggerInfo.UseDate)
                     {
-                        #region Condition1                        
+                        #region Start trigger                        
 
                         // With date only, start fires on any tick during the start day. End fires
                         // on the end day once the time of day carried in EndDate itself is
@@ -319,7 +319,7 @@ namespace EventManagementUtil
                             RaiseScheduledDateTimeHappened(new EMSchedulerEventArgs(EM_TRIGGER_TYPE.START, triggerInfo));
                         }
                         #endregion
-                        #region Condition2
+                        #region End trigger
                         else if (DateTime.Compare(triggerInfo.EndDate.Date, dtCurrentDateTime.Date) == 0 && Convert.ToInt32(triggerInfo.EndDate.TimeOfDay.TotalSeconds) <= Convert.ToInt32(dtCurrentDateTime.TimeOfDay.TotalSeconds)&& !triggerInfo.IsEndTriggerHappened())
                         {
                             triggerInfo.SetEndTriggerAsHappned();

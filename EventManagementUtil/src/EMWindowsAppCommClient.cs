@@ -37,7 +37,7 @@ namespace EventManagementUtil
         }
         #endregion "OnError"
 
-        #region "OnError2"
+        #region "OnError"
         public override void OnError(string strErrorDesc, int iErrorCode)
         {
             m_objBaseFrm.OnError(strErrorDesc, iErrorCode);

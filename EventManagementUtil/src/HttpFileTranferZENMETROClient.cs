@@ -231,7 +231,6 @@ namespace EventManagementUtil
         /// </summary>
         private void TransferLayout()
         {
-            EventManagementXMLSerializer s = new EventManagementXMLSerializer();
 
             string strLayoutName = string.Empty;
             double iProgress = 0;
@@ -301,7 +300,6 @@ namespace EventManagementUtil
         /// </summary>
         private void TransferLayoutGroup()
         {
-            EventManagementXMLSerializer s = new EventManagementXMLSerializer();
 
             string strLayoutName = string.Empty;
             double iProgress = 0;
@@ -644,7 +642,7 @@ namespace EventManagementUtil
                 long filesize = fileStream.Length;
                 // Shrinks the buffer to the file size, so the single block carries no padding. For
                 // a zero-length file the loop body never runs and nothing is sent.
-                if (filesize < (long)blockSize)
+                if (filesize < blockSize)
                 {
                     hasBlocks = false;
                     blockSize = (int)filesize;
@@ -662,7 +660,7 @@ namespace EventManagementUtil
                     blockCount += 1;
                     // Per-file progress. 1,000,000 bytes after the first 524,288-byte block gives
                     // 52.
-                    double progressPercent = ((double)totalBytes / (double)filesize);
+                    double progressPercent = ((double)totalBytes / filesize);
                     int progressValue = Convert.ToInt32(progressPercent * 100);
 
                     string strFileName = System.IO.Path.GetFileName(blockData.CellItemInfo.ItemPathOrURL);
@@ -682,7 +680,7 @@ namespace EventManagementUtil
                     // Sizes the next buffer to the rest of the file. For a 1,000,000-byte file the
                     // second block is 475,712 bytes.
                     long remaining = filesize - fileStream.Position;
-                    if (remaining < (long)blockSize)
+                    if (remaining < blockSize)
                     {
                         blockSize = (int)remaining;
                     }
@@ -878,7 +876,7 @@ namespace EventManagementUtil
                 }
 
                 long filesize = fileStream.Length;
-                if (filesize < (long)blockSize)
+                if (filesize < blockSize)
                 {
                     hasBlocks = false;
                     blockSize = (int)filesize;
@@ -892,7 +890,7 @@ namespace EventManagementUtil
                     byte[] rawData = new byte[blockSize];
                     totalBytes += fileStream.Read(rawData, 0, blockSize);
                     blockCount += 1;
-                    double progressPercent = ((double)totalBytes / (double)filesize);
+                    double progressPercent = ((double)totalBytes / filesize);
                     int progressValue = Convert.ToInt32(progressPercent * 100);
 
                     string filePathName = blockData.CellItemInfo.ItemPathOrURL;
@@ -906,7 +904,7 @@ namespace EventManagementUtil
                         throw new Exception("the server did not accept block " + blockCount);
 
                     long remaining = filesize - fileStream.Position;
-                    if (remaining < (long)blockSize)
+                    if (remaining < blockSize)
                     {
                         blockSize = (int)remaining;
                     }

@@ -158,7 +158,7 @@ namespace EventManagementUtil
 
                 // A reply that cannot be parsed into the expected response type yields null and is
                 // turned into an exception below.
-                EMRespBase Response = IsSuccessfullRespose(strData, getResponseType(Request));
+                EMRespBase Response = DeserializeResponse(strData, getResponseType(Request));
                 if (Response != null)
                 {
                     return Response;
@@ -269,13 +269,12 @@ namespace EventManagementUtil
         /// Returns null instead of throwing on any deserialization failure, so callers need only a
         /// null check.
         /// </summary>
-        private EMRespBase IsSuccessfullRespose(string strData, Type type)
+        private EMRespBase DeserializeResponse(string strData, Type type)
         {
             try
             {
                 EventManagementXMLSerializer objReqFileUtil = new EventManagementXMLSerializer();
-                EMRespBase Response = (EMRespBase)objReqFileUtil.DeSerializeEMXMLString(strData, type);
-                return Response;
+                return (EMRespBase)objReqFileUtil.DeSerializeEMXMLString(strData, type);
             }
             catch (Exception ex)
             {

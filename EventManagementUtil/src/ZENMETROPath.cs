@@ -21,8 +21,7 @@ namespace EventManagementUtil
                 // too, and so does any path that merely contains ".htm" somewhere.
                 if (!strFilepath.ToLower().Contains(".htm")) return strFilepath;
             }
-            string strEventFilePath = string.Format("EventItems\\{0}{1}", strItemName, strExtension);
-            return strEventFilePath;
+            return string.Format("EventItems\\{0}{1}", strItemName, strExtension);
         }
 
         public static string GetDateTimeControlRelativeFolderPath(string strLayoutID, string strMonitorID)
@@ -89,16 +88,14 @@ namespace EventManagementUtil
             string strExePath = Path.GetDirectoryName(Application.ExecutablePath);
             string strRelativePath = string.Format("{0}\\Files\\Layouts\\{1}\\Monitors\\{2}", strExePath, strLayoutID, strMonitorID);
             if (!Directory.Exists(strRelativePath)) Directory.CreateDirectory(strRelativePath);
-            string strRelativeFilPath = string.Format("{0}\\Default.html", strRelativePath);
-            return strRelativeFilPath;
+            return string.Format("{0}\\Default.html", strRelativePath);
         }
 
         public static string GetEMHtmlViewerPath()
         {
             // The path is wrapped in double quotes so it can go straight onto a command line even
             // when the install folder contains spaces.
-            string strPath = "\"" + Path.GetDirectoryName(Application.ExecutablePath) + "\\EMHtmlViewer.exe\"";
-            return strPath;
+            return "\"" + Path.GetDirectoryName(Application.ExecutablePath) + "\\EMHtmlViewer.exe\"";
         }
 
         /// <summary>

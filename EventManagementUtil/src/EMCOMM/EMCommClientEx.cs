@@ -74,7 +74,7 @@ namespace EventManagementUtil.EMCOMM {
 
                     EMClientRequest.Method = "POST";
                     EMClientRequest.ContentType = "application/x-www-form-urlencoded";
-                    IAsyncResult r = (IAsyncResult)this.EMClientRequest.BeginGetRequestStream(new AsyncCallback(SendCallback), this);
+                    this.EMClientRequest.BeginGetRequestStream(new AsyncCallback(SendCallback), this);
 
                     // Blocks with no timeout until SendCallback sets the event.
                     allDone.WaitOne();

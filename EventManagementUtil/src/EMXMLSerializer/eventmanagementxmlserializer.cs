@@ -69,8 +69,7 @@ namespace EventManagementUtil.EMXMLSerializer
 		private string UTF8ByteArrayToString(byte[] characters)
 		{
 			UTF8Encoding encoding = new UTF8Encoding();
-			string strConverted = encoding.GetString(characters);
-			return strConverted;
+			return encoding.GetString(characters);
 		}
 
 		/// <summary>

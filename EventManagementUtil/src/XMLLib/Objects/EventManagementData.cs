@@ -160,8 +160,7 @@ namespace EventManagementUtil.XMLLib.Objects
             {
                 // FileMode.Open with no FileShare given, so another process holding the file open
                 // can make this fail.
-                FileStream fs = new FileStream(strFilePath, FileMode.Open);
-                return fs;
+                return new FileStream(strFilePath, FileMode.Open);
             }
             catch (Exception ex)
             {

@@ -48,7 +48,7 @@ namespace EventManagementUtil.XMLLib.Request
         }
         #endregion "SetLayout"
 
-        #region "SetLayout2"
+        #region "SetLayout"
         /// <summary>
         /// Constructor
         /// </summary>
