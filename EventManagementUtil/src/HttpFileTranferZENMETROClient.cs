@@ -233,7 +233,7 @@ namespace EventManagementUtil
         {
 
             string strLayoutName = string.Empty;
-            double iProgress = 0;
+            double dProgress = 0;
 
             //loop through all the destinations
             foreach (DestinationInfo dest in m_Destinations)
@@ -241,7 +241,7 @@ namespace EventManagementUtil
                 // The try is per destination, so one unreachable server does not stop the others.
                 try
                 {
-                    iProgress = 0;
+                    dProgress = 0;
 
                     // loop through all the layout file paths
                     for (int index = 0; index < m_Layouts.Count; index++)
@@ -251,8 +251,8 @@ namespace EventManagementUtil
                         strLayoutName = string.Format("Sending layout {0}...", Layout.ZENMETROLayoutName);
                         // Progress is the share of layouts already done. With 4 layouts, index 1
                         // gives 25.
-                        iProgress = ((Convert.ToDouble(index) / Convert.ToDouble(m_Layouts.Count)) * 100);
-                        ReportProgress(0, new HttpDataTransferEventArgs(dest, strLayoutName, (int)iProgress));
+                        dProgress = ((Convert.ToDouble(index) / Convert.ToDouble(m_Layouts.Count)) * 100);
+                        ReportProgress(0, new HttpDataTransferEventArgs(dest, strLayoutName, (int)dProgress));
 
                         //loop through all the block data
                         foreach (ZENMETROCellItemBlockData blockData in Layout.Tag as ZENMETROItemBlockDataCollection)
@@ -278,8 +278,8 @@ namespace EventManagementUtil
                             {
                                 onSingleLayoutSend(this, new ZENMETROLayoutTransferEventArgs(Layout, dest));
                             }
-                            iProgress = (((Convert.ToDouble(index + 1) / Convert.ToDouble(m_Layouts.Count)) * 100));
-                            ReportProgress(0, new HttpDataTransferEventArgs(dest, strLayoutName, (int)iProgress));
+                            dProgress = (((Convert.ToDouble(index + 1) / Convert.ToDouble(m_Layouts.Count)) * 100));
+                            ReportProgress(0, new HttpDataTransferEventArgs(dest, strLayoutName, (int)dProgress));
                     }
                 }
                 catch (System.Exception ex)
@@ -302,7 +302,7 @@ namespace EventManagementUtil
         {
 
             string strLayoutName = string.Empty;
-            double iProgress = 0;
+            double dProgress = 0;
 
             //loop through all the destinations
             foreach (DestinationInfo dest in m_Destinations)
@@ -312,7 +312,7 @@ namespace EventManagementUtil
                 {
                     try
                     {
-                        iProgress = 0;
+                        dProgress = 0;
 
                         // loop through all the layout file paths
                         for (int index = 0; index < LayoutGroup.LayoutViewSettingsCollection.Count; index++)
@@ -320,8 +320,8 @@ namespace EventManagementUtil
 
                             ZENMETROLayoutSettings Layout = LayoutGroup.LayoutViewSettingsCollection[index].Layout;
                             strLayoutName = string.Format("Sending layout {0}...", Layout.ZENMETROLayoutName);
-                            iProgress = ((Convert.ToDouble(index) / Convert.ToDouble(LayoutGroup.LayoutViewSettingsCollection.Count)) * 100);
-                            ReportProgress(0, new HttpDataTransferEventArgs(dest, strLayoutName, (int)iProgress));
+                            dProgress = ((Convert.ToDouble(index) / Convert.ToDouble(LayoutGroup.LayoutViewSettingsCollection.Count)) * 100);
+                            ReportProgress(0, new HttpDataTransferEventArgs(dest, strLayoutName, (int)dProgress));
 
                             // Unlike single mode, background music is sent before the cell blocks
                             // here.
@@ -373,7 +373,7 @@ namespace EventManagementUtil
                                 TransferLayout(Layout, dest, false, false);
                             }
                             // This value is computed but not reported.
-                            iProgress = (((Convert.ToDouble(index + 1) / Convert.ToDouble(LayoutGroup.LayoutViewSettingsCollection.Count)) * 100));
+                            dProgress = (((Convert.ToDouble(index + 1) / Convert.ToDouble(LayoutGroup.LayoutViewSettingsCollection.Count)) * 100));
 
                         }
                     }

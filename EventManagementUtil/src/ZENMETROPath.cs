@@ -99,15 +99,13 @@ namespace EventManagementUtil
         }
 
         /// <summary>
-        /// The arguments are placed as layout first and monitor second in the format call, so the
-        /// folder is Layouts\{layout}\Monitors\{monitor}, whatever the parameter names suggest.
+        /// The layout goes first in the path and the monitor second, the reverse of the parameter
+        /// order, so the folder is Layouts\{layout}\Monitors\{monitor}.
         /// </summary>
-        public static string GetPlaylistFilePath(string strMonitorID,int strLayoutID)
+        public static string GetPlaylistFilePath(string strMonitorID,int iLayoutID)
         {
             string strExePath = Path.GetDirectoryName(Application.ExecutablePath);
-            string strRelativePath = string.Format("{0}\\Files\\Layouts\\{1}\\Monitors\\{2}", strExePath, strLayoutID, strMonitorID);
-            if (!Directory.Exists(strRelativePath)) Directory.CreateDirectory(strRelativePath);
-          
+            string strRelativePath = string.Format("{0}\\Files\\Layouts\\{1}\\Monitors\\{2}", strExePath, iLayoutID, strMonitorID);
             if (!Directory.Exists(strRelativePath)) Directory.CreateDirectory(strRelativePath);
             return strRelativePath;
         }

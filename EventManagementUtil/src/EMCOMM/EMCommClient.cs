@@ -105,11 +105,11 @@ namespace EventManagementUtil.EMCOMM
 		/// <summary>
 		/// Make a Server Connection
 		/// </summary>
-		/// <param name="lPort">Server port no</param>
+		/// <param name="iPort">Server port no</param>
 		/// <param name="strServerAddress">Server IP Address</param>
 		/// <returns>true if success,false if failure</returns>
 		/// <exception cref="EventManagementException">Throws EventManagementException for any kind of failure</exception>
-		public bool ConnectToServer(string strServerAddress,int lPort)
+		public bool ConnectToServer(string strServerAddress,int iPort)
 		{
 			bool bReturn = true;
 			string strConnectString;
@@ -121,7 +121,7 @@ namespace EventManagementUtil.EMCOMM
 			{
 				// Kept so ReCreateEMClient can build a fresh request to the same endpoint.
 				m_strIP = strServerAddress;
-				m_iPort = lPort;
+				m_iPort = iPort;
 				strConnectString = "http://";
 				strConnectString += m_strIP +":" + m_iPort.ToString() +"/"; 
 				EMClientRequest = (HttpWebRequest)WebRequest.Create(strConnectString);

@@ -18,20 +18,20 @@ namespace EventManagementUtil.XMLLib.Request
         /// <summary>
         /// Script Params.
         /// </summary>
-        private object[] m_strReloadParam;
+        private object[] m_arrReloadParams;
         #endregion private variables
         #region constructors/destructors
         /// <summary>
         /// Parameterized constructor
         /// </summary>
         /// <param name="strScriptName">Script to be invoked</param>
-        /// <param name="strParam">Reload parameters</param>
-        public ReloadZENMETROCellReq(string strScriptName, object[] strParam)
+        /// <param name="arrParams">Reload parameters</param>
+        public ReloadZENMETROCellReq(string strScriptName, object[] arrParams)
         {
             // The array is stored by reference, so later changes to the caller's array are seen
             // through ReloadParam.
             m_strScriptName = strScriptName;
-            m_strReloadParam = strParam;
+            m_arrReloadParams = arrParams;
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace EventManagementUtil.XMLLib.Request
             // The parameterless constructor is what XmlSerializer uses when it creates the object
             // during deserialisation. ReloadParam stays null until it is set.
             m_strScriptName = string.Empty;
-            m_strReloadParam = null;
+            m_arrReloadParams = null;
         }
         #endregion constructors/destructors
         #region properties
@@ -68,11 +68,11 @@ namespace EventManagementUtil.XMLLib.Request
         {
             get
             {
-                return m_strReloadParam;
+                return m_arrReloadParams;
             }
             set
             {
-                m_strReloadParam = value;
+                m_arrReloadParams = value;
             }
         }
         #endregion
